@@ -46,7 +46,7 @@ public class profilemanager : MonoBehaviour {
 
 	void Awake () {
         mydocuments = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
-        savepath = mydocuments + @"\ErayTek\TimeinTime\save\profile.at";
+        savepath = mydocuments + @"\TortaRio\TimeinTime\save\profile.at";
 
         // The file is only created and read in the main menu. In other scenes outdata stays empty
         // until savedata calls getdata.

@@ -1,0 +1,33 @@
+// Test helper: a fresh player on an empty home folder, and Unity's part for the scenes the tests build.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Game
+{
+    public static readonly string home = Environment.GetEnvironmentVariable("HOME");
+    public static readonly string folder = home + "/TortaRio/TimeinTime";
+
+    /// <summary>Empties the home folder and starts a fresh player with the game's build list.</summary>
+    public static void Fresh()
+    {
+        Host.Reset();
+        if (Directory.Exists(home)) Directory.Delete(home, true);
+        Directory.CreateDirectory(home);
+        PlayerPrefs.Reload();
+        Host.scenes = Program.buildlist;
+        Host.sceneBuilder = Program.Build;
+        Application.quit = false;
+    }
+
+    /// <summary>Quits and starts the player again: the files stay, the objects go.</summary>
+    public static void Restart()
+    {
+        Host.Reset();
+        Host.scenes = Program.buildlist;
+        Host.sceneBuilder = Program.Build;
+    }
+}
