@@ -105,10 +105,8 @@ public class mainmenutranstion : MonoBehaviour
             //lerp! to the desired position
             float perc = currentLerpTime / lerpTime;
             perc = perc * perc * perc * (perc * (6f * perc - 15f) + 10f);
-            // Both panels move to -800 here, so workshop and level select are shown together.
-            // Their draw order decides which one is visible.
             workshoplevels.transform.localPosition = Vector2.Lerp(workshoplevels.transform.localPosition, new Vector2(-800, 0), perc);
-            levelselect.transform.localPosition = Vector2.Lerp(levelselect.transform.localPosition, new Vector2(-800, 0), perc);
+            levelselect.transform.localPosition = Vector2.Lerp(levelselect.transform.localPosition, new Vector2(-1000, 0), perc);
 
         }
 

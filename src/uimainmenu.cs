@@ -112,11 +112,11 @@ public class uimainmenu : MonoBehaviour
         // The overlay URL is built from the signed-in user's SteamID and needs the Steam client to
         // be running.
         CSteamID steamid = SteamUser.GetSteamID();
-        SteamFriends.ActivateGameOverlayToWebPage("http://steamcommunity.com/profiles/" + steamid.ToString() + "/stats/APP_ID/achievements/");
+        SteamFriends.ActivateGameOverlayToWebPage("http://steamcommunity.com/profiles/" + steamid.ToString() + "/stats/474830/achievements/");
     }
     public void buttonopenworkshop()
     {
-        SteamFriends.ActivateGameOverlayToWebPage("http://steamcommunity.com/app/APP_ID/workshop/");
+        SteamFriends.ActivateGameOverlayToWebPage("http://steamcommunity.com/app/474830/workshop/");
     }
 
     void transitions()
