@@ -100,10 +100,20 @@ public static class Program
         sync.cyborg = Clip("cyborg"); sync.overw = Clip("overw"); sync.rhino = Clip("rhino"); sync.exit = Clip("exit");
         sync.bitq = Clip("bitq"); sync.reform = Clip("reform"); sync.march = Clip("march");
 
+        MainCamera();
+    }
+
+    /// <summary>"MainCamera" with the Camera and the image effects that the scripts set.</summary>
+    public static Camera MainCamera()
+    {
         GameObject camera = Object("MainCamera");
-        camera.AddComponent<Camera>();
-        camera.AddComponent<Bloom>();
-        camera.AddComponent<VignetteAndChromaticAberration>();
+        camera.AddComponent<Antialiasing>(); camera.AddComponent<GlobalFog>(); camera.AddComponent<NoiseAndGrain>();
+        camera.AddComponent<ScreenSpaceAmbientOcclusion>(); camera.AddComponent<ScreenSpaceAmbientObscurance>();
+        camera.AddComponent<Bloom>(); camera.AddComponent<VignetteAndChromaticAberration>(); camera.AddComponent<Blur>();
+        camera.AddComponent<EdgeDetection>(); camera.AddComponent<ColorCorrectionCurves>(); camera.AddComponent<MotionBlur>();
+        camera.AddComponent<Fisheye>(); camera.AddComponent<Vortex>(); camera.AddComponent<ContrastStretch>();
+        camera.AddComponent<ContrastEnhance>(); camera.AddComponent<DepthOfFieldDeprecated>(); camera.AddComponent<NoiseAndScratches>();
+        return camera.AddComponent<Camera>();
     }
 
     // Soundtrack clips are assets: blank placeholders named after them.

@@ -23,6 +23,24 @@ static class Game
         Application.quit = false;
     }
 
+    /// <summary>The achievements that the Steam stand-in keeps.</summary>
+    public static string[] Achievements()
+    {
+        string file = Steamworks.SteamClient.folder + "/achievements.txt";
+        return File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+    }
+
+    /// <summary>What the game writes to the console while the action runs.</summary>
+    public static string Log(Action action)
+    {
+        var log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(log);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
+    }
+
     /// <summary>Quits and starts the player again: the files stay, the objects go.</summary>
     public static void Restart()
     {

@@ -181,17 +181,9 @@ public class MainMenuTests
     public void Workshop_quit_and_the_steam_overlay_pages_use_the_games_app_id()
     {
         Menu m = BuildMenu();
-        var log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try
-        {
-            m.ui.buttonachievements();
-            m.ui.buttonopenworkshop();
-        }
-        finally { Console.SetOut(console); }
-        Assert.Contains("Steam overlay: http://steamcommunity.com/profiles/1/stats/474830/achievements/", log.ToString());
-        Assert.Contains("Steam overlay: http://steamcommunity.com/app/474830/workshop/", log.ToString());
+        string log = Game.Log(() => { m.ui.buttonachievements(); m.ui.buttonopenworkshop(); });
+        Assert.Contains("Steam overlay: http://steamcommunity.com/profiles/1/stats/474830/achievements/", log);
+        Assert.Contains("Steam overlay: http://steamcommunity.com/app/474830/workshop/", log);
 
         m.ui.buttonquit();
         Assert.True(Application.quit);

@@ -40,6 +40,15 @@ namespace UnityEngine
             foreach (MonoBehaviour b in all) Enable(b);
         }
 
+        /// <summary>Takes an object out of the scene as an asset (a prefab): not found, not run, kept across loads.</summary>
+        public static GameObject Prefab(GameObject g)
+        {
+            g.listed = false;
+            objects.Remove(g);
+            foreach (Transform t in g.transform.children) Prefab(t.go);
+            return g;
+        }
+
         /// <summary>Loads a scene at once: the start uses it for the first scene.</summary>
         public static void LoadScene(int index)
         {
@@ -137,7 +146,7 @@ namespace UnityEngine
         internal static void Enable(Component c)
         {
             MonoBehaviour b = c as MonoBehaviour;
-            if (b == null || b.destroyed || !b.go.activeInHierarchy) return;
+            if (b == null || b.destroyed || !b.go.listed || !b.go.activeInHierarchy) return;
             if (building > 0 && !b.awoken) { if (!deferred.Contains(b)) deferred.Add(b); return; }
             if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
             if (b.enabled && !b.destroyed && b.go.activeInHierarchy) Call(b, "OnEnable");

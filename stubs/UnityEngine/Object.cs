@@ -135,6 +135,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelf = true;
         internal bool keep;
+        internal bool listed = true;
         Transform _transform;
         public string tag { get; set; }
         public int layer { get; set; }
