@@ -17,11 +17,18 @@ public class FinishAndDieTests
     static Transform Results { get { return Level.Ui.Find("escapedui"); } }
     static string Result(string name) { return Results.Find(name).GetComponent<Text>().text; }
 
+    static escapetrigger OpenWithExit(string level)
+    {
+        escapetrigger exit = null;
+        Level.Open(level, 90, 60f, scene => { exit = Program.Object("exit").AddComponent<escapetrigger>(); exit.isexit = true; });
+        return exit;
+    }
+
     [Fact]
     public void Reaching_the_exit_fills_the_results_panel_saves_the_record_and_offers_the_next_level()
     {
-        escapetrigger exit = null;
-        Level.Open("level1", 90, 60f, scene => { exit = Program.Object("exit").AddComponent<escapetrigger>(); exit.isexit = true; });
+        escapetrigger exit;
+        exit = OpenWithExit("level1");
         Level.Stats.secondsleft = 70;
         Level.Stats.time = 45.5f;
         exit.SendMessage("OnTriggerEnter2D", RobotCollider);
@@ -49,8 +56,8 @@ public class FinishAndDieTests
     [Fact]
     public void Without_the_tasks_for_the_next_level_restart_is_offered_and_level_30_says_GG()
     {
-        escapetrigger exit = null;
-        Level.Open("level4", 90, 60f, scene => { exit = Program.Object("exit").AddComponent<escapetrigger>(); exit.isexit = true; });
+        escapetrigger exit;
+        exit = OpenWithExit("level4");
         Level.Stats.secondsleft = 10;
         Level.Stats.time = 70f;
         exit.SendMessage("OnTriggerEnter2D", RobotCollider);
@@ -60,7 +67,7 @@ public class FinishAndDieTests
         Assert.True(Results.Find("tounlocknextlevel").gameObject.active);
         Assert.Same(Results.Find("restartlevel").gameObject, EventSystem.current.selected);
 
-        Level.Open("level30", 90, 60f, scene => { exit = Program.Object("exit").AddComponent<escapetrigger>(); exit.isexit = true; });
+        exit = OpenWithExit("level30");
         exit.SendMessage("OnTriggerEnter2D", RobotCollider);
         Assert.Equal("Level 30 Completed!", Result("levelcompleted"));
         Assert.Equal("GG", Result("tounlocknextlevel"));
