@@ -27,8 +27,7 @@ public class FinishAndDieTests
     [Fact]
     public void Reaching_the_exit_fills_the_results_panel_saves_the_record_and_offers_the_next_level()
     {
-        escapetrigger exit;
-        exit = OpenWithExit("level1");
+        escapetrigger exit = OpenWithExit("level1");
         Level.Stats.secondsleft = 70;
         Level.Stats.time = 45.5f;
         exit.SendMessage("OnTriggerEnter2D", RobotCollider);
@@ -56,8 +55,7 @@ public class FinishAndDieTests
     [Fact]
     public void Without_the_tasks_for_the_next_level_restart_is_offered_and_level_30_says_GG()
     {
-        escapetrigger exit;
-        exit = OpenWithExit("level4");
+        escapetrigger exit = OpenWithExit("level4");
         Level.Stats.secondsleft = 10;
         Level.Stats.time = 70f;
         exit.SendMessage("OnTriggerEnter2D", RobotCollider);

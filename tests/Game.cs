@@ -41,6 +41,14 @@ static class Game
         return log.ToString();
     }
 
+    /// <summary>Presses a key for one frame, then lets it go.</summary>
+    public static void Tap(KeyCode key)
+    {
+        Host.Press(key);
+        Host.Frame();
+        Host.Release(key);
+    }
+
     /// <summary>Quits and starts the player again: the files stay, the objects go.</summary>
     public static void Restart()
     {

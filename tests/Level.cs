@@ -61,7 +61,7 @@ static class Level
         Transform status = Make<Canvas>("status", ui).transform;
         foreach (string t in new[] { "warn", "seconds", "time" }) Make<Text>(t, status);
         Make<Image>("secondsleftbar", status); Make<Image>("timebar", status);
-        Image whiteout = Make<Image>("whiteout", Node("white", ui).transform);
+        Image whiteout = Make<Image>("white", Node("overlay", ui).transform);
         Canvas fail = Make<Canvas>("fail", ui);
         restarter r = fail.gameObject.AddComponent<restarter>();
         r.headertext = Make<Text>("header", fail.transform); r.middletext = Make<Text>("middle", fail.transform); r.subtext = Make<Text>("sub", fail.transform);
@@ -81,8 +81,19 @@ static class Level
         pausemenu.SetActive(false);
         Transform keys = Node("keys", ui).transform;
         for (int k = 1; k <= 3; k++) Make<Image>("key" + k, keys).gameObject.SetActive(false);
-        Node("controllerkeyinput", ui).SetActive(false);
-        Node("controllerinput", ui).SetActive(false);
+        // The radial menus: "controllerkeyinput" for keys, "controllerinput" for seconds.
+        controllerkeyinput keyradial = ui.gameObject.AddComponent<controllerkeyinput>();
+        keyradial.keyinput = Node("controllerkeyinput", ui);
+        keyradial.white = Make<Image>("keywhite", keyradial.keyinput.transform); keyradial.red = Make<Image>("red", keyradial.keyinput.transform);
+        keyradial.green = Make<Image>("green", keyradial.keyinput.transform); keyradial.blue = Make<Image>("blue", keyradial.keyinput.transform);
+        keyradial.keyinput.SetActive(false);
+        controllerinput radial = ui.gameObject.AddComponent<controllerinput>();
+        radial.secondsinput = Node("controllerinput", ui);
+        Image[] sides = new Image[9];
+        for (int i = 0; i < 9; i++) sides[i] = Make<Image>("side" + (i + 1), radial.secondsinput.transform);
+        radial.side1 = sides[0]; radial.side2 = sides[1]; radial.side3 = sides[2]; radial.side4 = sides[3]; radial.side5 = sides[4];
+        radial.side6 = sides[5]; radial.side7 = sides[6]; radial.side8 = sides[7]; radial.side9 = sides[8];
+        radial.secondsinput.SetActive(false);
         Transform escaped = Node("escapedui", ui).transform;
         foreach (string t in new[] { "escapedseconds", "escapedtime", "dueescapedseconds", "dueelapsedtime", "levelcompleted", "tounlocknextlevel" }) Make<Text>(t, escaped);
         Make<Image>("secondscompleted", escaped); Make<Image>("timecompleted", escaped);
@@ -120,12 +131,15 @@ static class Level
         GameObject wheel = Node("wheel", at38.transform);
         wheel.AddComponent<CircleCollider2D>(); wheel.AddComponent<Rigidbody2D>();
         wheel.transform.localPosition = new Vector3(0, -0.3f, 0);
-        Node("susp", at38.transform).AddComponent<BoxCollider2D>();
+        wheel.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+        GameObject susp = Node("susp", at38.transform);
+        susp.AddComponent<BoxCollider2D>();
+        susp.transform.localScale = new Vector3(0.5f, 0.2f, 1);
         GameObject radar = Node("radar", at38.transform); radar.AddComponent<Animator>();
         GameObject left = Node("l_afterburner", at38.transform); left.AddComponent<ParticleSystem>();
         GameObject right = Node("r_afterburner", at38.transform); right.AddComponent<ParticleSystem>();
         GameObject ground = Node("groundcheck", at38.transform);
-        ground.transform.localPosition = new Vector3(0, -0.5f, 0);
+        ground.transform.localPosition = new Vector3(0, -0.6f, 0);
         GameObject campos = Node("campos", at38.transform);
         GameObject campivot = Node("campivot", null);
 
@@ -137,6 +151,7 @@ static class Level
         a.secpointertext = Make<Text>("text", a.secpointer.transform);
         a.secpointer.gameObject.SetActive(false);
         at38.AddComponent<noclip>().enabled = false;
+        at38.AddComponent<abpcolor>().mat = new Material { name = "AT-38 paint" };
 
         GameObject dead38 = Node("dead38", null);
         foreach (string part in new[] { "wheel1", "susp1", "body1" })

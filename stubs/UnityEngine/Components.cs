@@ -11,6 +11,7 @@ namespace UnityEngine
 {
     public class Material : Object
     {
+        internal Renderer owner;
         public Material() { }
         public Material(Material source) { name = source.name; color = source.color; }
         public Color color { get; set; }
@@ -20,25 +21,21 @@ namespace UnityEngine
     {
         bool _enabled = true;
         Material[] mats = new Material[1];
-        bool instanced;
         public bool enabled { get { return _enabled; } set { _enabled = value; } }
 
         /// <summary>The material asset, shared with other renderers.</summary>
-        public Material sharedMaterial { get { return mats[0]; } set { mats[0] = value; instanced = false; } }
+        public Material sharedMaterial { get { return mats[0]; } set { mats[0] = value; } }
 
-        // Reading gives this renderer's own copy, named "<name> (Instance)".
-        public Material material
+        // Reading gives this renderer's own copies, named "<name> (Instance)", as in Unity.
+        public Material material { get { return Own()[0]; } set { mats[0] = value; } }
+        public Material[] materials { get { return (Material[])Own().Clone(); } set { mats = (Material[])value.Clone(); } }
+
+        Material[] Own()
         {
-            get
-            {
-                if (!instanced && mats[0] != null) mats[0] = new Material(mats[0]) { name = mats[0].name + " (Instance)" };
-                instanced = true;
-                return mats[0];
-            }
-            set { sharedMaterial = value; }
+            for (int i = 0; i < mats.Length; i++)
+                if (mats[i] != null && mats[i].owner != this) mats[i] = new Material(mats[i]) { name = mats[i].name + " (Instance)", owner = this };
+            return mats;
         }
-
-        public Material[] materials { get { return (Material[])mats.Clone(); } set { mats = (Material[])value.Clone(); instanced = false; } }
     }
 
     public class MeshRenderer : Renderer { }
