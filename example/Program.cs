@@ -50,7 +50,9 @@ public static class Program
     public static GameObject Object(string name, Transform parent = null)
     {
         GameObject g = new GameObject(name);
-        if (parent != null) g.transform.SetParent(parent);
+        if (parent == null) return g;
+        g.transform.SetParent(parent);
+        g.transform.localPosition = Vector3.zero;
         return g;
     }
 

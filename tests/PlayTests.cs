@@ -238,4 +238,293 @@ public class PlayTests
         Assert.Equal(0f, white.color.a);
         Assert.Empty(Host.errors);
     }
+
+    // A key box as the level holds it: the box (layer 12) with its mesh, and the key inside.
+    static GameObject KeyBox(Vector3 position)
+    {
+        GameObject box = Program.Object("keybox");
+        box.layer = 12;
+        box.transform.position = position;
+        box.AddComponent<Rigidbody2D>();
+        GameObject cube = Program.Object("cube", box.transform);
+        cube.AddComponent<MeshFilter>().mesh = new Mesh
+        {
+            vertices = new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(0, 1, 0), new Vector3(1, 1, 0) },
+            normals = new Vector3[4], uv = new Vector2[4], triangles = new[] { 0, 1, 2, 2, 1, 3 }, subMeshCount = 1,
+        };
+        cube.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "box" };
+        GameObject key = Program.Object("key", cube.transform);
+        key.AddComponent<BoxCollider2D>().isTrigger = true;
+        key.AddComponent<keyreach>();
+        key.AddComponent<keypickup>().type = keypickup.keytype.key1;
+        box.AddComponent<explosion>();
+        return box;
+    }
+
+    [Fact]
+    public void A_key_box_breaks_on_the_robot_the_key_comes_to_it_and_is_picked_up()
+    {
+        GameObject box = null, other = null;
+        Level.Open("level8", 90, 60f, s => { box = KeyBox(new Vector3(3, 0, 0)); other = KeyBox(new Vector3(-6, 0, 0)); });
+        GameObject key = box.transform.GetChild(0).GetChild(0).gameObject;
+        box.SendMessage("OnCollisionEnter2D", new Collision2D(Level.Robot));
+        Host.Frame();
+        Assert.False(box);
+        Assert.Null(key.transform.parent);
+        Assert.NotNull(GameObject.Find("Triangle 1"));
+        Vector3 before = key.transform.position;
+        Host.Frame();
+        Assert.Equal(before.x - 2f / 60f, key.transform.position.x, 4);
+        Host.Frames(100);
+        Assert.Null(GameObject.Find("Triangle 1"));
+
+        key.SendMessage("OnTriggerEnter2D", RobotCollider);
+        Host.Frame();
+        Assert.True(Level.Manager.GetComponent<keymanager>().key1);
+        Assert.True(Level.Ui.Find("keys").GetChild(0).gameObject.active);
+        Assert.False(Level.Ui.Find("keys").GetChild(1).gameObject.active);
+        Assert.False(key);
+
+        other.SendMessage("die");
+        Host.Frame();
+        Assert.False(other);
+        GameObject fresh = GameObject.Find("keybox(Clone)");
+        Assert.Equal(new Vector2(-6, 0), (Vector2)fresh.transform.position);
+        Assert.Equal(1, fresh.transform.GetChild(0).childCount);
+    }
+
+    [Fact]
+    public void A_key_timer_takes_a_key_spends_seconds_to_run_its_target_and_gives_the_key_back()
+    {
+        keytimer kt = null;
+        GameObject[] targets = new GameObject[3];
+        Level.Open("level9", 90, 60f, s =>
+        {
+            for (int i = 0; i < 3; i++) targets[i] = Target<spine>("keyspine" + i, _objectstatus.type.spine);
+            foreach (GameObject t in targets) Program.Object("collider", t.transform);
+            GameObject g = Program.Object("keytimer");
+            g.AddComponent<AudioSource>();
+            Program.Object("slot", Program.Object("display", g.transform).transform).AddComponent<MeshRenderer>();
+            g.transform.GetChild(0).gameObject.AddComponent<MeshRenderer>();
+            Program.Object("case", g.transform).AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "Key1" };
+            kt = g.AddComponent<keytimer>();
+            kt._object = targets;
+            kt.counttext = Program.Ui<Text>("count", g.transform);
+            kt.white = new Material { name = "white" }; kt.red = new Material { name = "red" };
+            kt.green = new Material { name = "green" }; kt.blue = new Material { name = "blue" };
+        });
+        keymanager keys = Level.Manager.GetComponent<keymanager>();
+        keys.key1 = true;
+        kt.SendMessage("OnTriggerEnter2D", RobotCollider);
+        Game.Tap(KeyCode.Alpha2);                // no key in it yet
+        Assert.Equal(90, Level.Stats.secondsleft);
+        Game.Tap(KeyCode.R);
+        Assert.False(keys.key1);
+        Assert.Equal("red (Instance)", kt.transform.GetChild(0).GetComponent<MeshRenderer>().material.name);
+        Game.Tap(KeyCode.Alpha2);
+        Assert.Equal(88, Level.Stats.secondsleft);
+        Assert.True(Host.RunUntil(() => targets[0].GetComponent<spine>().doit, 150));
+        Assert.False(targets[1].GetComponent<spine>().doit);
+        Host.Frames(70);
+        Game.Tap(KeyCode.E);
+        Assert.True(keys.key1);
+        Assert.False(kt.transform.GetChild(0).GetChild(0).gameObject.active);
+    }
+
+    [Fact]
+    public void Pause_stops_time_and_music_and_the_settings_are_saved_on_continue()
+    {
+        Level.Open("level6", 90, 60f);
+        AudioSource music = GameObject.Find("musicmanager").GetComponent<AudioSource>();
+        Assert.True(music.isPlaying);
+        Game.Tap(KeyCode.Escape);
+        Assert.True(uicontroller.ispaused);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(music.isPlaying);
+        Assert.True(GameObject.Find("MainCamera").GetComponent<Blur>().enabled);
+        Transform menu = Level.Ui.Find("pausemenu");
+        Assert.Equal("pausein", menu.GetComponent<Animator>().state);
+        Assert.Equal("Level : 06", menu.Find("statistics").Find("level").GetComponent<Text>().text);
+        Assert.Equal("Rq seconds:30", menu.Find("statistics").Find("statistic1").GetComponent<Text>().text);
+        Assert.Equal("Rq time:01:00", menu.Find("statistics").Find("statistic2").GetComponent<Text>().text);
+
+        uicontroller ui = Level.Ui.GetComponent<uicontroller>();
+        ui.buttonsettings();
+        Transform settings = menu.Find("settings");
+        Assert.Equal(1f, settings.Find("musicvolume").GetComponent<Slider>().value);
+        Assert.True(settings.Find("fullscreen").GetComponent<Toggle>().isOn);
+        settings.Find("musicvolume").GetComponent<Slider>().value = 0.4f;
+        settings.Find("enablesync").GetComponent<Toggle>().isOn = true;
+        settings.Find("fullscreen").GetComponent<Toggle>().isOn = false;
+        ui.setfullscreen();
+        settings.Find("d_resolution").GetComponent<Dropdown>().value = 1;
+        ui.setresolution();
+        settings.Find("d_quality").GetComponent<Dropdown>().value = 1;
+        ui.setquality();
+        Game.Tap(KeyCode.JoystickButton1);
+        Assert.False(uicontroller.ispaused);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(music.isPlaying);
+        Assert.Equal(0.4f, PlayerPrefs.GetFloat("musicvolume"));
+        Assert.Equal(0.4f, music.volume);
+        Assert.Equal(1, PlayerPrefs.GetInt("enablesync"));
+        Assert.Equal(0, PlayerPrefs.GetInt("fullscreen"));
+        Assert.Equal(1920, Screen.width);
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
+        Assert.True(GameObject.Find("MainCamera").GetComponent<Antialiasing>().enabled);
+        Assert.False(GameObject.Find("MainCamera").GetComponent<GlobalFog>().enabled);
+
+        ui.buttonnextlevel();
+        Host.Frame();
+        Assert.Equal("level7", Application.loadedLevelName);
+        Level.Ui.GetComponent<uicontroller>().buttonmainmenu();
+        Host.Frame();
+        Assert.Equal("mainmenu", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void The_status_shows_seconds_and_time_and_turns_red_past_the_targets()
+    {
+        Level.Open("level6", 90, 60f);
+        Transform status = Level.Ui.Find("status");
+        Host.Frame();
+        Assert.Equal("90", status.Find("seconds").GetComponent<Text>().text);
+        Level.Stats.secondsleft = 59;
+        Level.Stats.time = 61f;
+        Host.Frame();
+        Assert.Equal("59", status.Find("seconds").GetComponent<Text>().text);
+        Assert.Equal("01:01", status.Find("time").GetComponent<Text>().text);
+        Assert.True(Color.red == status.Find("seconds").GetComponent<Text>().color);
+        Assert.True(Color.red == status.Find("time").GetComponent<Text>().color);
+        Assert.Equal(0f, status.Find("timebar").GetComponent<Image>().fillAmount);
+        Assert.InRange(status.Find("secondsleftbar").GetComponent<Image>().fillAmount, 0.9f, 0.95f);
+    }
+
+    [Fact]
+    public void Training_gives_9001_seconds_and_noclip_saves_nothing_and_turning_it_off_reloads()
+    {
+        escapetrigger exit = null;
+        Level.Open("level4", 90, 60f, s => { exit = Program.Object("exit").AddComponent<escapetrigger>(); exit.isexit = true; });
+        trainingmode training = Level.Manager.GetComponent<trainingmode>();
+        training.buttontraining();
+        Assert.True(training.training);
+        Assert.Equal(9001, Level.Stats.secondsleft);
+        Assert.True(Level.Robot.GetComponent<noclip>().enabled);
+        Assert.Equal("Disable Training*", Level.Ui.GetChild(3).GetChild(2).GetChild(3).GetChild(0).GetComponent<Text>().text);
+
+        Game.Tap(KeyCode.KeypadEnter);
+        Assert.Equal(RigidbodyType2D.Static, RobotBody.bodyType);
+        Assert.False(RobotCollider.enabled);
+        Assert.False(Level.Robot.GetComponent<playercontroller>().enabled);
+        Host.SetAxis("Horizontal", 1);
+        Host.Frames(5);
+        Assert.Equal(1f, Level.Robot.transform.position.x, 3);
+        Host.SetAxis("Horizontal", 0);
+        Game.Tap(KeyCode.KeypadEnter);
+        Assert.Equal(RigidbodyType2D.Dynamic, RobotBody.bodyType);
+        Assert.True(Level.Robot.GetComponent<playercontroller>().enabled);
+
+        exit.SendMessage("OnTriggerEnter2D", RobotCollider);
+        Assert.True(Level.Ui.Find("escapedui").gameObject.active);
+        using (var file = System.IO.File.OpenRead(Game.folder + "/save/profile.at"))
+            Assert.False(((profilemanager.profile)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(file)).completed[3]);
+
+        training.buttontraining();
+        Host.Frames(2);
+        Assert.Equal("level4", Application.loadedLevelName);
+        Assert.False(Level.Manager.GetComponent<trainingmode>().training);
+        Assert.Equal(90, Level.Stats.secondsleft);
+    }
+
+    [Fact]
+    public void With_a_controller_the_hints_show_the_controller_input()
+    {
+        GameObject hints = null;
+        Level.Open("level1", 90, 60f, s =>
+        {
+            Host.SetJoysticks("pad");
+            hints = Program.Object("tutorial");
+            Program.Object("pc", hints.transform);
+            Program.Object("controller", hints.transform).SetActive(false);
+            hints.AddComponent<tutorial>();
+        });
+        Assert.False(hints.transform.GetChild(0).gameObject.active);
+        Assert.True(hints.transform.GetChild(1).gameObject.active);
+        Assert.StartsWith("*hold LT to enable noclip.", Level.Ui.GetChild(3).GetChild(2).GetChild(4).GetComponent<Text>().text);
+
+        Host.SetAxis("camcontrol", 1);           // noclip holds while the trigger is held
+        Level.Manager.GetComponent<trainingmode>().buttontraining();
+        Host.Frame();
+        Assert.True(Level.Robot.GetComponent<noclip>().enabledd);
+        Host.SetAxis("camcontrol", 0);
+        Host.Frame();
+        Assert.False(Level.Robot.GetComponent<noclip>().enabledd);
+    }
+
+    [Fact]
+    public void Perlin_noise_is_smooth_bounded_and_zero_on_the_lattice()
+    {
+        Perlin noise = new Perlin();
+        float min = 0, max = 0;
+        for (int i = 0; i < 2000; i++)
+        {
+            float x = i * 0.173f, y = i * 0.071f, z = i * 0.029f;
+            float v = noise.Noise(x, y, z), w = noise.Noise(x + 0.001f, y, z);
+            Assert.InRange(v, -1f, 1f);
+            Assert.True(System.Math.Abs(v - w) < 0.01f);
+            Assert.InRange(noise.Noise(x, y), -1f, 1f);
+            min = System.Math.Min(min, v); max = System.Math.Max(max, v);
+        }
+        Assert.True(min < -0.3f && max > 0.3f);
+        Assert.Equal(0f, noise.Noise(3, 7, 11));
+        Assert.Equal(0f, noise.Noise(3, 7));
+        Assert.Equal(noise.Noise(0.3f, 0.6f), new Perlin().Noise(0.3f, 0.6f));
+
+        FractalNoise fractal = new FractalNoise(1.27f, 2.04f, 8.36f);
+        float a = fractal.HybridMultifractal(0.5f, 15.73f, 0.58f), b = fractal.HybridMultifractal(0.5001f, 15.73f, 0.58f);
+        Assert.True(System.Math.Abs(a - b) < 0.01f);
+        Assert.NotEqual(a, fractal.HybridMultifractal(3.5f, 15.73f, 0.58f));
+    }
+
+    [Fact]
+    public void Lightning_and_smooth_random_move_with_time_and_idle360_turns_unless_paused()
+    {
+        LightningBolt bolt = null;
+        idle360 spinner = null;
+        Level.Open("level2", 90, 60f, s =>
+        {
+            GameObject g = Program.Object("bolt");
+            g.AddComponent<EllipsoidParticleEmitter>();
+            bolt = g.AddComponent<LightningBolt>();
+            bolt.zigs = 10;
+            bolt.target = Program.Object("bolttarget").transform;
+            bolt.target.position = new Vector3(10, 0, 0);
+            spinner = Program.Object("spinner").AddComponent<idle360>();
+            spinner.angle = idle360.angl.Z;
+        });
+        Host.Frame();
+        Particle[] p = bolt.GetComponent<EllipsoidParticleEmitter>().particles;
+        Assert.Equal(10, p.Length);
+        Assert.Equal(Vector2.zero, (Vector2)p[0].position);
+        for (int i = 1; i < 10; i++)
+        {
+            Assert.Equal(i, p[i].position.x, 0);
+            Assert.InRange(p[i].position.y, -i / 10f, i / 10f);
+        }
+        Assert.Contains(p, q => q.position.y != 0);
+
+        Vector3 first = SmoothRandom.GetVector3(3);
+        Host.Frame();
+        Vector3 next = SmoothRandom.GetVector3(3);
+        Assert.True(System.Math.Abs(first.x - next.x) < 0.05f);
+        Assert.InRange(SmoothRandom.Get(3), -10f, 10f);
+
+        float z = spinner.transform.localEulerAngles.z;
+        Host.Frames(2);
+        Assert.Equal(z + 8f, spinner.transform.localEulerAngles.z);
+        Game.Tap(KeyCode.Escape);
+        Host.Frames(2);
+        Assert.Equal(z + 8f, spinner.transform.localEulerAngles.z);
+        Assert.Equal(1, (int)LightShaftsShadowmapMode.Static);
+    }
 }

@@ -223,8 +223,12 @@ namespace UnityEngine
                 MethodInfo m = Host.Method(b.GetType(), methodName, value != null);
                 if (m == null) continue;
                 received = true;
-                object result = m.Invoke(b, m.GetParameters().Length == 1 ? new object[] { value } : null);
-                if (result is IEnumerator) b.StartCoroutine((IEnumerator)result);
+                try
+                {
+                    object result = m.Invoke(b, m.GetParameters().Length == 1 ? new object[] { value } : null);
+                    if (result is IEnumerator) b.StartCoroutine((IEnumerator)result);
+                }
+                catch (TargetInvocationException e) { Host.Log(e.InnerException); }
             }
             if (!received) Debug.Log("SendMessage " + methodName + " has no receiver!");
         }
