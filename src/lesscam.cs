@@ -14,9 +14,10 @@ public class lesscam : MonoBehaviour
 
 
     /// <summary>
-    /// Hides the editor UI and grid so they do not appear in the captured image.
+    /// Hides the editor UI and grid each time the camera is switched on, so they do not appear in
+    /// the captured image.
     /// </summary>
-    void Start()
+    void OnEnable()
     {
         GameObject.Find("editorgui").transform.FindChild("editor").gameObject.SetActive(false);
         GameObject.Find("GameObject").transform.FindChild("grid").gameObject.SetActive(false);

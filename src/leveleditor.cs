@@ -459,21 +459,17 @@ public class leveleditor : MonoBehaviour
     public void setsecandtimebutton(){
         // Zero means unset, so a stored value of 0 is never written back into the field.
         if(duetime != 0){
-            setsecandtimeui.transform.GetChild(0).FindChild("time").GetComponent<InputField>().text = duetime.ToString();
+            setsecandtimeui.transform.FindChild("time").GetComponent<InputField>().text = duetime.ToString();
         }
         if(seconds != 0){
-            setsecandtimeui.transform.GetChild(0).FindChild("seconds").GetComponent<InputField>().text = seconds.ToString();
+            setsecandtimeui.transform.FindChild("seconds").GetComponent<InputField>().text = seconds.ToString();
         }
         if(dueseconds != 0){
-            setsecandtimeui.transform.GetChild(0).FindChild("dueseconds").GetComponent<InputField>().text = dueseconds.ToString();
+            setsecandtimeui.transform.FindChild("dueseconds").GetComponent<InputField>().text = dueseconds.ToString();
         }
 
         setsecandtimeui.SetActive(true);
     }
-    /// <summary>
-    /// Fields are searched directly under setsecandtimeui, while setsecandtimebutton searches under
-    /// its first child; both paths must resolve to the same inputs.
-    /// </summary>
     public void setsecandtime(){
         if(setsecandtimeui.transform.FindChild("time").GetComponent<InputField>().text != string.Empty){
             duetime = float.Parse(setsecandtimeui.transform.FindChild("time").GetComponent<InputField>().text);
@@ -583,7 +579,7 @@ public class leveleditor : MonoBehaviour
     private PublishedFileId_t PublishedFileId;
 
     // Steam app id of the game
-    private const uint steamappid = 0;
+    private const uint steamappid = 474830;
 
     void OnEnable()
     {

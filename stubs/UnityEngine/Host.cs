@@ -64,6 +64,8 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.ToArray()) if (!g.destroyed) DestroyNow(g);
             PlayerPrefs.Reload();
+            Screen.Reset();
+            QualitySettings.Reset();
             objects.Clear(); destroys.Clear(); invokes.Clear(); coroutines.Clear(); loads.Clear(); errors.Clear();
             Time.time = 0; Time.timeScale = 1; Time.deltaTime = 0;
             Input.Clear();
@@ -188,9 +190,10 @@ namespace UnityEngine
         internal static void DestroyNow(Object o)
         {
             GameObject g = o as GameObject;
+            Component c = o as Component;
+            if (g == null && c == null) { o.destroyed = true; return; }
             if (g == null)
             {
-                Component c = (Component)o;
                 if (c is MonoBehaviour && ((MonoBehaviour)c).awoken && ((MonoBehaviour)c).enabled && c.go.activeInHierarchy) Call((MonoBehaviour)c, "OnDisable");
                 c.destroyed = true;
                 c.go.components.Remove(c);

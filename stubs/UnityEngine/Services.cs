@@ -173,6 +173,7 @@ namespace UnityEngine
             get { return new[] { new Resolution { width = 1280, height = 720 }, new Resolution { width = 1920, height = 1080 } }; }
         }
         public static void SetResolution(int width, int height, bool fullscreen) { _width = width; _height = height; fullScreen = fullscreen; }
+        internal static void Reset() { SetResolution(1280, 720, false); }
     }
 
     public static class Cursor
@@ -189,6 +190,7 @@ namespace UnityEngine
         public static string[] names { get { return new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" }; } }
         public static int GetQualityLevel() { return level; }
         public static void SetQualityLevel(int index) { level = index; }
+        internal static void Reset() { level = 5; }
         public static ShadowProjection shadowProjection { get; set; }
     }
 }
