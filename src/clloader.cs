@@ -331,9 +331,9 @@ public class clloader : MonoBehaviour {
 			// material name, which has " (Instance)" appended because assigning .material creates
 			// a copy. Renaming the material asset therefore breaks the link.
 			for (int i = 0; i < coils.transform.childCount; i++) {
-				// The "ms(Clone)" coils are skipped because their hierarchy has no
+				// The "ss(Clone)" coils are skipped because their hierarchy has no
 				// GetChild(1).GetChild(0) renderer to compare.
-				if (coils.transform.GetChild (i).name != "ms(Clone)") {
+				if (coils.transform.GetChild (i).name != "ss(Clone)") {
 					if (coils.transform.GetChild (i).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "1-Red (Instance)") {
 						ti_or.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
 					}
@@ -354,7 +354,7 @@ public class clloader : MonoBehaviour {
 			ti_ma.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_magenta;
 			t_getobject (1, ti_ma, cf_ma);
 			for (int i = 0; i < coils.transform.childCount; i++) {
-				if (coils.transform.GetChild (i).name != "ms(Clone)") {
+				if (coils.transform.GetChild (i).name != "ss(Clone)") {
 					if (coils.transform.GetChild (i).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "2-Magenta (Instance)") {
 						ti_ma.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;
 					}
@@ -372,7 +372,7 @@ public class clloader : MonoBehaviour {
 			ti_bl.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_blue;
 			t_getobject (2, ti_bl, cf_bl);
 			for (int i = 0; i < coils.transform.childCount; i++) {
-				if (coils.transform.GetChild (i).name != "ms(Clone)") {
+				if (coils.transform.GetChild (i).name != "ss(Clone)") {
 					if (coils.transform.GetChild (i).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "3-Blue (Instance)") {
 						ti_bl.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
 					}
@@ -390,7 +390,7 @@ public class clloader : MonoBehaviour {
 			ti_cy.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_cyan;
 			t_getobject (3, ti_cy, cf_cy);
 			for (int i = 0; i < coils.transform.childCount; i++) {
-				if (coils.transform.GetChild (i).name != "ms(Clone)") {
+				if (coils.transform.GetChild (i).name != "ss(Clone)") {
 					if (coils.transform.GetChild (i).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "4-Cyan (Instance)") {				
 						ti_cy.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;
 					}
@@ -408,7 +408,7 @@ public class clloader : MonoBehaviour {
 			ti_gr.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_green;
 			t_getobject (4, ti_gr, cf_gr);
 			for (int i = 0; i < coils.transform.childCount; i++) {
-				if (coils.transform.GetChild (i).name != "ms(Clone)") {
+				if (coils.transform.GetChild (i).name != "ss(Clone)") {
 					if (coils.transform.GetChild (i).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "5-Green (Instance)") {
 						ti_gr.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
 					}
@@ -426,7 +426,7 @@ public class clloader : MonoBehaviour {
 			ti_ye.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_yellow;
 			t_getobject (5, ti_ye, cf_ye);
 			for (int i = 0; i < coils.transform.childCount; i++) {
-				if (coils.transform.GetChild (i).name != "ms(Clone)") {
+				if (coils.transform.GetChild (i).name != "ss(Clone)") {
 					if (coils.transform.GetChild (i).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "6-Yellow (Instance)") {
 						ti_ye.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
 					}
@@ -444,7 +444,7 @@ public class clloader : MonoBehaviour {
 			ti_or_.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_orange;
 			t_getobject (6, ti_or_, cf_or_);
 			for (int i = 0; i < coils.transform.childCount; i++) {
-				if (coils.transform.GetChild (i).name != "ms(Clone)") {
+				if (coils.transform.GetChild (i).name != "ss(Clone)") {
 					if (coils.transform.GetChild (i).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "7-Orange (Instance)") {
 						ti_or_.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
 					}
@@ -462,7 +462,7 @@ public class clloader : MonoBehaviour {
 			ti_bl_.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_brown;
 			t_getobject (7, ti_bl_, cf_bl_);
 			for (int i = 0; i < coils.transform.childCount; i++) {
-				if (coils.transform.GetChild (i).name != "ms(Clone)") {
+				if (coils.transform.GetChild (i).name != "ss(Clone)") {
 					if (coils.transform.GetChild (i).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "8-Brown (Instance)") {
 						ti_bl_.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
 					}
@@ -480,7 +480,7 @@ public class clloader : MonoBehaviour {
 			ti_sk.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_skin;
 			t_getobject (8, ti_sk, cf_sk);
 			for (int i = 0; i < coils.transform.childCount; i++) {
-				if (coils.transform.GetChild (i).name != "ms(Clone)") {
+				if (coils.transform.GetChild (i).name != "ss(Clone)") {
 					if (coils.transform.GetChild (i).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "9-Skin (Instance)") {
 						ti_sk.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
 					}
@@ -498,7 +498,7 @@ public class clloader : MonoBehaviour {
 			ti_pi.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_pink;
 			t_getobject (9, ti_pi, cf_pi);
 			for (int i = 0; i < coils.transform.childCount; i++) {
-				if (coils.transform.GetChild (i).name != "ms(Clone)") {
+				if (coils.transform.GetChild (i).name != "ss(Clone)") {
 					if (coils.transform.GetChild (i).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "10-Pink (Instance)") {
 						ti_pi.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
 					}
@@ -545,7 +545,7 @@ public class clloader : MonoBehaviour {
 			// the slot set from the key-coloured part. The last assignment wins, in the order
 			// part, then coil, then warp.
 			for (int x = 0; x < coils.transform.childCount; x++) {
-				if (coils.transform.GetChild (x).name != "ms(Clone)") {
+				if (coils.transform.GetChild (x).name != "ss(Clone)") {
 					if (coils.transform.GetChild (x).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "Key1 (Instance)") {				
 						kti.GetComponent<keytimer> ()._object [0] = coils.transform.GetChild (x).GetChild (0).gameObject;
 					} else if (coils.transform.GetChild (x).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "Key2 (Instance)") {
@@ -835,15 +835,15 @@ public class clloader : MonoBehaviour {
 				for (int c = 0; c < coils.transform.childCount; c++) {
 					if (coilto [i] == coils.transform.GetChild (c).GetComponent<coilline> ().id) {
 						// The spine component sits at child 1 on "ss(Clone)" and at child 0, child
-						// 1 on other coils. The target is child 1 of an "ms(Clone)" coil, or child
+						// 1 on other coils. The target is child 1 of an "ss(Clone)" coil, or child
 						// 0, child 1 of other coils.
 						if (coiln [i] == "ss(Clone)") {
-							if (coils.transform.GetChild (c).name == "ms(Clone)") {
+							if (coils.transform.GetChild (c).name == "ss(Clone)") {
 								cl.transform.GetChild (1).GetComponent<movingspine> ().target = coils.transform.GetChild (c).GetChild (1);
 							} else {
 								cl.transform.GetChild (1).GetComponent<movingspine> ().target = coils.transform.GetChild (c).GetChild (0).transform.GetChild (1);
 							}						
-						} else if (coils.transform.GetChild (c).name == "ms(Clone)") {
+						} else if (coils.transform.GetChild (c).name == "ss(Clone)") {
 							cl.transform.GetChild (0).GetChild (1).GetComponent<movingspine> ().target = coils.transform.GetChild (c).GetChild (1);
 						} else {
 							cl.transform.GetChild (0).GetChild (1).GetComponent<movingspine> ().target = coils.transform.GetChild (c).GetChild (0).transform.GetChild (1);
@@ -852,11 +852,10 @@ public class clloader : MonoBehaviour {
 				}
 			}
 		}
-		// Any spine left without a target after all coils load is deactivated. This pass expects
-		// coils named "ms(Clone)" to carry movingspine at child 1; any other name, including
-		// "ss(Clone)", is read at child 0, child 1.
+		// Any spine left without a target after all coils load is deactivated. Coils named
+		// "ss(Clone)" carry movingspine at child 1; any other coil is read at child 0, child 1.
 		for (int i = 0; i < coils.transform.childCount; i++) {
-			if (coils.transform.GetChild (i).name == "ms(Clone)") {
+			if (coils.transform.GetChild (i).name == "ss(Clone)") {
 				if (coils.transform.GetChild (i).transform.GetChild (1).GetComponent<movingspine> ().target == null) {
 					coils.transform.GetChild (i).transform.GetChild (1).gameObject.SetActive (false);
 				}

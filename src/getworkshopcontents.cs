@@ -13,8 +13,8 @@ public class getworkshopcontents : MonoBehaviour {
 	void Start()
 	{
 		
-		customlevelspath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonDocuments) + "\\TortaRio\\TimeinTime\\customlevels";
-		customshaderspath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonDocuments) + "\\TortaRio\\TimeinTime\\customshaders";
+		customlevelspath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "\\TortaRio\\TimeinTime\\customlevels";
+		customshaderspath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "\\TortaRio\\TimeinTime\\customshaders";
 		
 		// The array is sized from the subscription count, then filled by GetSubscribedItems.
 		PublishedFileId_t[] nPublishedFileIds = new PublishedFileId_t[SteamUGC.GetNumSubscribedItems()];

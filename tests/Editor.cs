@@ -159,7 +159,12 @@ static class Editor
         text.AddComponent<letextprefab>().text = "";
         GameObject block = Piece("static_platform_5x1");
         GameObject key = Piece("keyred");
-        foreach (GameObject p in new[] { timer, platform, warp, ss, text, block, key }) prefabs[p.name] = Host.Prefab(p);
+        GameObject coil = Piece("ms_30", "mover", "markers");
+        for (int i = 0; i < 3; i++) Renderer(Node("marker" + i, coil.transform.Find("markers")).transform, 1);
+        Colours(coil); coil.AddComponent<coilline>();
+        GameObject point = Piece("atpoint");
+        GameObject keytimer = Piece("keytimer");
+        foreach (GameObject p in new[] { timer, platform, warp, ss, text, block, key, coil, point, keytimer }) prefabs[p.name] = Host.Prefab(p);
     }
 
     /// <summary>Clicks a palette button: the piece follows the mouse until the button is released.</summary>
