@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using System.IO;
 
 /// <summary>
-/// Fills a dropdown with custom shaders found under the common documents folder.
+/// Fills a dropdown with custom shaders found under the documents folder.
 /// </summary>
 public class getandloadshader : MonoBehaviour {
 
@@ -19,7 +19,7 @@ public class getandloadshader : MonoBehaviour {
 	void Start () {
 		// Index 0 is the built-in shader, so dropdown index n maps to paths[n - 1].
 		shaders.Add("Standard Shader");
-		customshaderspath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonDocuments) + "\\TortaRio\\TimeinTime\\customshaders";
+		customshaderspath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "\\TortaRio\\TimeinTime\\customshaders";
 		string dir = customshaderspath;
 		// Searches recursively; throws if the folder does not exist.
 		string[] listPath = System.IO.Directory.GetFiles(dir, "*.atcs", SearchOption.AllDirectories);
