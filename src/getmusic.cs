@@ -12,7 +12,7 @@ public class getmusic : MonoBehaviour {
 
 	public Dropdown d_custommusic;
 	private List<string> custommusiclist = new List<string>();
-	private string musicdirectory = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "\\TortaRio\\TimeinTime\\custommusic\\";
+	private string musicdirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\TortaRio\\TimeinTime\\custommusic\\";
 	private string[] extensions = {"mp3","ogg","wav"};             
 	private string[] filenames;
 	private string[] custommusicpaths;

@@ -142,7 +142,7 @@ public class musicsync : MonoBehaviour {
     /// Decodes the whole MP3 to a PCM WAV file before WWW loads it.
     /// </summary>
     public static void Mp3ToWav(string mp3File, string outputFile) {//http://stackoverflow.com/questions/7974242/convert-mp3-to-pcm-in-c-sharp
-        using (Mp3FileReader reader = new Mp3FileReader(mp3File))
+        using (Mp3FileReader reader = new Mp3FileReader(mp3File, format => new Mp3Codec.Mp3FrameDecompressor(format)))
             WaveFileWriter.CreateWaveFile(outputFile, reader);
     }
 

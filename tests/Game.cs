@@ -21,6 +21,7 @@ static class Game
         Host.scenes = Program.buildlist;
         Host.sceneBuilder = Program.Build;
         Application.quit = false;
+        Level.extra = null;
     }
 
     /// <summary>The achievements that the Steam stand-in keeps.</summary>
