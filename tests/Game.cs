@@ -42,6 +42,19 @@ static class Game
         return log.ToString();
     }
 
+    /// <summary>A settings control built into the running scene: a script with its dropdown.</summary>
+    public static T WithDropdown<T>(string dropdown, Action<T, UnityEngine.UI.Dropdown> wire) where T : MonoBehaviour
+    {
+        T control = null;
+        Host.Build(() =>
+        {
+            control = Program.Object(typeof(T).Name).AddComponent<T>();
+            wire(control, Program.Ui<UnityEngine.UI.Dropdown>(dropdown, control.transform));
+        });
+        Host.Frame();
+        return control;
+    }
+
     /// <summary>Presses a key for one frame, then lets it go.</summary>
     public static void Tap(KeyCode key)
     {

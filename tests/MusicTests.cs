@@ -89,17 +89,7 @@ public class MusicTests
         Assert.NotEqual(0.2f, camera.GetComponent<VignetteAndChromaticAberration>().chromaticAberration);
     }
 
-    static getmusic Picker()
-    {
-        getmusic picker = null;
-        Host.Build(() =>
-        {
-            picker = Program.Object("musicpicker").AddComponent<getmusic>();
-            picker.d_custommusic = Program.Ui<Dropdown>("d_selectmusic", picker.transform);
-        });
-        Host.Frame();
-        return picker;
-    }
+    static getmusic Picker() { return Game.WithDropdown<getmusic>("d_selectmusic", (g, d) => g.d_custommusic = d); }
 
     [Fact]
     public void Custom_music_is_listed_decoded_from_mp3_loaded_paused_and_the_soundtrack_comes_back()

@@ -154,17 +154,7 @@ public class ShaderTests
         Assert.Equal("Content upload failed (k_EResultFileNotFound)", tabs.workshopfailedfui.transform.Find("Text").GetComponent<Text>().text);
     }
 
-    static getandloadshader Picker()
-    {
-        getandloadshader picker = null;
-        Host.Build(() =>
-        {
-            picker = Program.Object("shaderpicker").AddComponent<getandloadshader>();
-            picker.d_shaders = Program.Ui<Dropdown>("d_selectshader", picker.transform);
-        });
-        Host.Frame();
-        return picker;
-    }
+    static getandloadshader Picker() { return Game.WithDropdown<getandloadshader>("d_selectshader", (g, d) => g.d_shaders = d); }
 
     [Fact]
     public void A_custom_shader_picked_in_a_level_is_applied_kept_and_loaded_in_later_levels()
