@@ -61,11 +61,11 @@ public class ShaderTests
         manager.AddComponent<shaderlab>();
     }
 
-    static Transform Lab { get { return GameObject.Find("Manager").transform; } }
+    internal static Transform Lab { get { return GameObject.Find("Manager").transform; } }
     static T Control<T>(string panel, string name) where T : Component { return Lab.Find(panel).Find(name).GetComponent<T>(); }
     static GameObject Camera { get { return GameObject.Find("MainCamera"); } }
 
-    static void OpenLab()
+    internal static void OpenLab()
     {
         Game.Fresh();
         Program.Start();
