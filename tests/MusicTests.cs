@@ -111,6 +111,7 @@ public class MusicTests
         using (var reader = new NAudio.Wave.WaveFileReader(wav))
         {
             Assert.Equal(44100, reader.WaveFormat.SampleRate);
+            Assert.Equal(16, reader.WaveFormat.BitsPerSample);
             Assert.InRange(reader.TotalTime.TotalSeconds, 0.4, 0.5);
             float[] frame;
             int crossings = 0, n = 0;

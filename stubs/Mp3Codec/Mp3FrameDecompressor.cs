@@ -1,6 +1,6 @@
 // Stand-in for Windows' ACM MP3 codec (Msacm32.dll), which NAudio's Mp3FileReader uses by default
 // and which this machine lacks: an MP3 frame decompressor that hands each frame on to NLayer's
-// managed MPEG decoder and gives 32-bit float samples.
+// managed MPEG decoder and gives 16-bit PCM, as the ACM codec does.
 using System;
 using NAudio.Wave;
 using NLayer;
@@ -11,10 +11,11 @@ namespace Mp3Codec
     {
         readonly MpegFrameDecoder decoder = new MpegFrameDecoder();
         readonly Frame frame = new Frame();
+        readonly float[] samples = new float[1152 * 2];
 
         public Mp3FrameDecompressor(WaveFormat mp3Format)
         {
-            OutputFormat = WaveFormat.CreateIeeeFloatWaveFormat(mp3Format.SampleRate, mp3Format.Channels);
+            OutputFormat = new WaveFormat(mp3Format.SampleRate, 16, mp3Format.Channels);
         }
 
         public WaveFormat OutputFormat { get; private set; }
@@ -22,7 +23,14 @@ namespace Mp3Codec
         public int DecompressFrame(Mp3Frame mp3Frame, byte[] dest, int destOffset)
         {
             frame.Load(mp3Frame);
-            return decoder.DecodeFrame(frame, dest, destOffset);
+            int count = decoder.DecodeFrame(frame, samples, 0);
+            for (int i = 0; i < count; i++)
+            {
+                short v = (short)(Math.Max(-1f, Math.Min(1f, samples[i])) * short.MaxValue);
+                dest[destOffset + 2 * i] = (byte)v;
+                dest[destOffset + 2 * i + 1] = (byte)(v >> 8);
+            }
+            return count * 2;
         }
 
         public void Reset() { decoder.Reset(); }

@@ -145,7 +145,7 @@ namespace Steamworks
         public ulong m_UGCUpdateHandle;
     }
 
-    public enum EResult { k_EResultOK = 1, k_EResultFail = 2, k_EResultInvalidParam = 8, k_EResultFileNotFound = 9 }
+    public enum EResult { k_EResultOK = 1, k_EResultInvalidParam = 8, k_EResultFileNotFound = 9 }
 
     public enum EWorkshopFileType { k_EWorkshopFileTypeCommunity = 0, k_EWorkshopFileTypeFirst = 0 }
 
