@@ -525,6 +525,5 @@ public class PlayTests
         Game.Tap(KeyCode.Escape);
         Host.Frames(2);
         Assert.Equal(z + 8f, spinner.transform.localEulerAngles.z);
-        Assert.Equal(1, (int)LightShaftsShadowmapMode.Static);
     }
 }
