@@ -17,20 +17,20 @@ public class FinishAndDieTests
     static Transform Results { get { return Level.Ui.Find("escapedui"); } }
     static string Result(string name) { return Results.Find(name).GetComponent<Text>().text; }
 
-    static escapetrigger OpenWithExit(string level)
+    // Opens the level with its exit and drives the robot into the exit with these seconds and time.
+    static void Escape(string level, int secondsleft, float time)
     {
         escapetrigger exit = null;
         Level.Open(level, 90, 60f, scene => { exit = Program.Object("exit").AddComponent<escapetrigger>(); exit.isexit = true; });
-        return exit;
+        Level.Stats.secondsleft = secondsleft;
+        Level.Stats.time = time;
+        exit.SendMessage("OnTriggerEnter2D", RobotCollider);
     }
 
     [Fact]
     public void Reaching_the_exit_fills_the_results_panel_saves_the_record_and_offers_the_next_level()
     {
-        escapetrigger exit = OpenWithExit("level1");
-        Level.Stats.secondsleft = 70;
-        Level.Stats.time = 45.5f;
-        exit.SendMessage("OnTriggerEnter2D", RobotCollider);
+        Escape("level1", 70, 45.5f);
 
         Assert.True(Results.gameObject.active);
         Assert.Equal("20", Result("escapedseconds"));
@@ -55,18 +55,14 @@ public class FinishAndDieTests
     [Fact]
     public void Without_the_tasks_for_the_next_level_restart_is_offered_and_level_30_says_GG()
     {
-        escapetrigger exit = OpenWithExit("level4");
-        Level.Stats.secondsleft = 10;
-        Level.Stats.time = 70f;
-        exit.SendMessage("OnTriggerEnter2D", RobotCollider);
+        Escape("level4", 10, 70f);
         Assert.Null(Results.Find("secondscompleted").GetComponent<Image>().sprite);
         Assert.Null(Results.Find("timecompleted").GetComponent<Image>().sprite);
         Assert.False(Results.Find("nextlevel").GetComponent<Button>().interactable);
         Assert.True(Results.Find("tounlocknextlevel").gameObject.active);
         Assert.Same(Results.Find("restartlevel").gameObject, EventSystem.current.selected);
 
-        exit = OpenWithExit("level30");
-        exit.SendMessage("OnTriggerEnter2D", RobotCollider);
+        Escape("level30", 90, 0f);
         Assert.Equal("Level 30 Completed!", Result("levelcompleted"));
         Assert.Equal("GG", Result("tounlocknextlevel"));
     }
@@ -196,18 +192,10 @@ public class FinishAndDieTests
     public void A_closing_gate_crushes_and_the_beam_kills_what_it_reaches()
     {
         Animator gate = null;
-        movingspine beam = null;
         Level.Open("level3", 90, 60f, scene =>
         {
             gate = Program.Object("gate").AddComponent<Animator>();
             Program.Object("crusher", Program.Object("door", gate.transform).transform).AddComponent<gatecrush>();
-            GameObject source = Program.Object("beam");
-            source.transform.position = new Vector3(-4, 0, 0);
-            source.AddComponent<EllipsoidParticleEmitter>();
-            beam = source.AddComponent<movingspine>();
-            beam.target = Program.Object("beamtarget").transform;
-            beam.target.position = new Vector3(4, 0, 0);
-            beam.enabled = false;
         });
         GameObject crusher = GameObject.Find("crusher");
         gate.Play("gateopen");
@@ -222,7 +210,7 @@ public class FinishAndDieTests
             GameObject source = Program.Object("beam");
             source.transform.position = new Vector3(-4, 0, 0);
             source.AddComponent<EllipsoidParticleEmitter>();
-            beam = source.AddComponent<movingspine>();
+            movingspine beam = source.AddComponent<movingspine>();
             beam.target = Program.Object("beamtarget").transform;
             beam.target.position = new Vector3(4, 0, 0);
         });

@@ -75,7 +75,6 @@ namespace UnityEngine
             copy.tag = source.tag;
             copy.layer = source.layer;
             copy.activeSelf = source.activeSelf;
-            copy.keep = false;
             Transform t = copy.transform;
             if (parent != null) { t.parentT = parent; parent.children.Add(t); }
             t.localPosition = source.transform.localPosition;
