@@ -91,38 +91,52 @@ public class MusicTests
 
     static getmusic Picker() { return Game.WithDropdown<getmusic>("d_selectmusic", (g, d) => g.d_custommusic = d); }
 
+    static void Pick(getmusic picker, string name)
+    {
+        picker.d_custommusic.value = picker.d_custommusic.options.FindIndex(o => o.text == name);
+        picker.playmusic();
+        Host.Frames(2);
+    }
+
+    // The decoded WAV: its rate, its length, and its pitch as zero crossings in 0.1 s from 0.1 s on.
+    static void AssertTone(int rate, double seconds, int hz)
+    {
+        using (var reader = new NAudio.Wave.WaveFileReader(Path.GetTempPath() + "/TimeinTime/currentsong.wav"))
+        {
+            Assert.Equal(rate, reader.WaveFormat.SampleRate);
+            Assert.Equal(16, reader.WaveFormat.BitsPerSample);
+            Assert.InRange(reader.TotalTime.TotalSeconds, seconds, seconds + 0.1);
+            float[] frame;
+            int crossings = 0, n = 0;
+            float previous = 0, peak = 0;
+            while ((frame = reader.ReadNextSampleFrame()) != null)
+            {
+                if (++n > rate / 10 && n <= rate / 5 && previous < 0 && frame[0] >= 0) crossings++;
+                if (n > rate / 10) peak = System.Math.Max(peak, System.Math.Abs(frame[0]));
+                previous = frame[0];
+            }
+            Assert.InRange(crossings, hz / 10 - 1, hz / 10 + 1);
+            Assert.InRange(peak, 0.3f, 0.7f);            // encoded at half scale, not clipped
+        }
+    }
+
     [Fact]
     public void Custom_music_is_listed_decoded_from_mp3_loaded_paused_and_the_soundtrack_comes_back()
     {
         Level.Open("level3");
         string folder = Game.folder + "/custommusic/";
         File.Copy("data/tone.mp3", folder + "tone.mp3");
+        File.Copy("data/tone22k.mp3", folder + "tone22k.mp3");     // MPEG-2: 22.05 kHz, 250 Hz
         File.WriteAllBytes(folder + "beep.wav", new byte[] { 1, 2, 3 });
         File.WriteAllText(folder + "notes.txt", "not music");
         getmusic picker = Picker();
         Assert.Equal("ST by Jordan Vale", picker.d_custommusic.options[0].text);
-        Assert.Equal(new[] { "beep", "tone" }, picker.d_custommusic.options.Skip(1).Select(o => o.text).OrderBy(n => n));
+        Assert.Equal(new[] { "beep", "tone", "tone22k" }, picker.d_custommusic.options.Skip(1).Select(o => o.text).OrderBy(n => n));
 
-        int tone = picker.d_custommusic.options.FindIndex(o => o.text == "tone");
-        picker.d_custommusic.value = tone;
-        picker.playmusic();
-        Host.Frames(2);
-        string wav = Path.GetTempPath() + "/TimeinTime/currentsong.wav";
-        using (var reader = new NAudio.Wave.WaveFileReader(wav))
-        {
-            Assert.Equal(44100, reader.WaveFormat.SampleRate);
-            Assert.Equal(16, reader.WaveFormat.BitsPerSample);
-            Assert.InRange(reader.TotalTime.TotalSeconds, 0.4, 0.5);
-            float[] frame;
-            int crossings = 0, n = 0;
-            float previous = 0;
-            while ((frame = reader.ReadNextSampleFrame()) != null)
-            {
-                if (++n > 4410 && n <= 8820 && previous < 0 && frame[0] >= 0) crossings++;     // 0.1 s from 0.1 s on
-                previous = frame[0];
-            }
-            Assert.InRange(crossings, 43, 45);           // a 440 Hz tone
-        }
+        Pick(picker, "tone22k");
+        AssertTone(22050, 0.4, 250);
+        Pick(picker, "tone");
+        AssertTone(44100, 0.4, 440);
         Assert.Equal("currentsong", Music.clip.name);
         Assert.False(Music.isPlaying);
         Assert.Equal(0f, Music.time);
@@ -131,9 +145,7 @@ public class MusicTests
         Game.Tap(KeyCode.L);                      // the soundtrack keys rest while custom music plays
         Assert.Equal("currentsong", Music.clip.name);
 
-        picker.d_custommusic.value = 1 + (tone == 1 ? 1 : 0);
-        picker.playmusic();
-        Host.Frame();
+        Pick(picker, "beep");
         Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.GetTempPath() + "/TimeinTime/currentsong.wav"));
 
         picker.d_custommusic.value = 0;

@@ -62,7 +62,7 @@ public class ShaderTests
     }
 
     internal static Transform Lab { get { return GameObject.Find("Manager").transform; } }
-    static T Control<T>(string panel, string name) where T : Component { return Lab.Find(panel).Find(name).GetComponent<T>(); }
+    internal static T Control<T>(string panel, string name) where T : Component { return Lab.Find(panel).Find(name).GetComponent<T>(); }
     static GameObject Camera { get { return GameObject.Find("MainCamera"); } }
 
     internal static void OpenLab()
@@ -74,7 +74,7 @@ public class ShaderTests
         Host.Frames(2);
     }
 
-    static void SaveShader(string title, bool workshop)
+    internal static void SaveShader(string title, bool workshop)
     {
         Lab.GetComponent<sltabcontroller>().button_saveui();
         Transform dialog = Lab.Find("saveui").GetChild(0);

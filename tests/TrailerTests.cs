@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
@@ -84,13 +85,25 @@ public class TrailerTests
     public void The_shader_presets_step_on_I_and_O_rewinds_to_the_standard_shader_without_sync()
     {
         ShaderTests.OpenLab();
-        trailerse presets = null;
-        Host.Build(() => presets = Program.Object("presets").AddComponent<trailerse>());
+        ShaderTests.Control<Toggle>("bloom", "enabled").isOn = true;
+        InputField intensity = ShaderTests.Control<InputField>("bloom", "intensity");
+        intensity.text = "3.5";
+        Host.Frame();
+        ShaderTests.SaveShader("video1", false);
+        intensity.text = "6";
+        Host.Frame();
+        ShaderTests.SaveShader("ice", false);
+        intensity.text = "1";
+        Host.Frame();
+        Host.Build(() => Program.Object("presets").AddComponent<trailerse>());
         shaderlab lab = ShaderTests.Lab.GetComponent<shaderlab>();
+        Bloom bloom = GameObject.Find("MainCamera").GetComponent<Bloom>();
         Game.Tap(KeyCode.I);
         Assert.Equal("video1", lab.currentshader);
+        Assert.Equal(3.5f, bloom.bloomIntensity);
         for (int i = 2; i <= 6; i++) Game.Tap(KeyCode.I);
         Assert.Equal("ice", lab.currentshader);
+        Assert.Equal(6f, bloom.bloomIntensity);
         Game.Tap(KeyCode.I);
         Assert.Equal("Standard Shader", lab.currentshader);
         Assert.Equal(1, GameObject.Find("musicmanager").GetComponent<musicsync>().enablesync);
