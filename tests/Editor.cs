@@ -156,7 +156,7 @@ static class Editor
         ss.AddComponent<coilline>();
         GameObject text = Piece("text", "canvas");
         Ui<Text>("label", text.transform.Find("canvas"));
-        text.AddComponent<letextprefab>().text = "";
+        text.AddComponent<letextprefab>();
         GameObject block = Piece("static_platform_5x1");
         GameObject key = Piece("keyred");
         GameObject coil = Piece("ms_30", "mover", "markers");

@@ -109,6 +109,36 @@ public class EditorTests
     }
 
     [Fact]
+    public void Closing_a_colour_dialog_removes_a_new_uncoloured_piece_and_keeps_a_coloured_one()
+    {
+        Editor.Open();
+        GameObject timer = Editor.Place("timer", 640, 360);
+        Editor.Gui.Find("selecttimercolordialog").GetComponent<lecolordialog>().cancel();
+        GameObject unpainted = Editor.Place("mp_30", 700, 360);
+        leobjectcolordialog dialog = Editor.Gui.Find("selectobjectcolordialog").GetComponent<leobjectcolordialog>();
+        dialog.cancel();
+        Host.Frame();
+        Assert.False(timer);
+        Assert.False(unpainted);
+
+        GameObject platform = Editor.Place("mp_30", 640, 200);
+        dialog.red();
+        EventSystem.current.pointerOverUI = true;                 // the player drags it again
+        EventSystem.current.gameObject.AddComponent<PointerDown>().target = platform.transform.Find("handle").GetComponent<draganddrop>();
+        Host.PressMouse(0);
+        Host.Frame();
+        Host.ReleaseMouse(0);
+        Host.Frame();
+        Assert.True(dialog.gameObject.active);
+        Assert.Same(platform, dialog.target);
+        dialog.cancel();
+        Host.Frame();
+        Assert.True(platform);
+        Assert.Equal("red", platform.GetComponent<lecolormanager>().color);
+        Assert.Empty(Host.errors);
+    }
+
+    [Fact]
     public void Warps_and_coils_get_ids_and_targets_and_texts_get_their_label()
     {
         Editor.Open();

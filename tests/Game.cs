@@ -14,10 +14,9 @@ static class Game
     /// <summary>Empties the home folder and starts a fresh player with the game's build list.</summary>
     public static void Fresh()
     {
-        Host.Reset();
         if (Directory.Exists(home)) Directory.Delete(home, true);
         Directory.CreateDirectory(home);
-        PlayerPrefs.Reload();
+        Host.Reset();
         Host.scenes = Program.buildlist;
         Host.sceneBuilder = Program.Build;
         Application.quit = false;

@@ -110,7 +110,7 @@ static class Level
         manager.AddComponent<profilemanager>();
         manager.AddComponent<levelcontroller>();
         manager.AddComponent<SteamStatsAndAchievements>();
-        manager.AddComponent<atpointmanager>().points = new GameObject[0];
+        manager.AddComponent<atpointmanager>();
         manager.AddComponent<shaderlab>();
         manager.AddComponent<keymanager>();
     }

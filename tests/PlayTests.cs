@@ -380,6 +380,12 @@ public class PlayTests
         Level.Ui.GetComponent<uicontroller>().buttonmainmenu();
         Host.Frame();
         Assert.Equal("mainmenu", Application.loadedLevelName);
+
+        Game.Restart();                          // the player starts with the screen and quality it had
+        Assert.Equal(1920, Screen.width);
+        Assert.Equal(1080, Screen.height);
+        Assert.True(Screen.fullScreen);
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
     }
 
     [Fact]
@@ -425,7 +431,11 @@ public class PlayTests
         Assert.True(Level.Robot.GetComponent<playercontroller>().enabled);
 
         exit.SendMessage("OnTriggerEnter2D", RobotCollider);
-        Assert.True(Level.Ui.Find("escapedui").gameObject.active);
+        Transform escaped = Level.Ui.Find("escapedui");
+        Assert.True(escaped.gameObject.active);
+        Assert.Equal("Training mode enabled, no data saved.", escaped.Find("tounlocknextlevel").GetComponent<Text>().text);
+        Assert.False(escaped.Find("nextlevel").GetComponent<Button>().interactable);
+        Assert.Empty(Host.errors);
         using (var file = System.IO.File.OpenRead(Game.folder + "/save/profile.at"))
             Assert.False(((profilemanager.profile)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(file)).completed[3]);
 

@@ -107,6 +107,22 @@ namespace UnityEngine
             if (from is Behaviour) ((Behaviour)to)._enabled = ((Behaviour)from)._enabled;
         }
 
+        // What Unity's serializer gives a script's public fields that hold nothing: "" for a string, an
+        // empty array or list, a new instance of a [Serializable] class. Engine objects stay null.
+        internal static void Serialized(Component script)
+        {
+            for (Type t = script.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    Type type = f.FieldType;
+                    if (f.IsNotSerialized || f.IsInitOnly || f.GetValue(script) != null) continue;
+                    if (type == typeof(string)) f.SetValue(script, "");
+                    else if (type.IsArray) f.SetValue(script, Array.CreateInstance(type.GetElementType(), 0));
+                    else if (type.IsSerializable && type.IsClass && !type.IsAbstract && !typeof(Delegate).IsAssignableFrom(type) && !typeof(Object).IsAssignableFrom(type))
+                        f.SetValue(script, Activator.CreateInstance(type, true));
+                }
+        }
+
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             Object o = value as Object;
@@ -192,6 +208,7 @@ namespace UnityEngine
             }
             T c = (T)Activator.CreateInstance(typeof(T), true);
             c.go = this;
+            if (c is MonoBehaviour) Serialized(c);
             components.Add(c);
             Host.Enable(c);
             return c;

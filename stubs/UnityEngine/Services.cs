@@ -147,7 +147,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, "i" + value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "s" + value); }
         public static float GetFloat(string key) { string v = Get(key); return v != null && v[0] == 'f' ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : 0f; }
-        public static int GetInt(string key) { string v = Get(key); return v != null && v[0] == 'i' ? int.Parse(v.Substring(1), CultureInfo.InvariantCulture) : 0; }
+        public static int GetInt(string key, int defaultValue = 0) { string v = Get(key); return v != null && v[0] == 'i' ? int.Parse(v.Substring(1), CultureInfo.InvariantCulture) : defaultValue; }
         public static string GetString(string key) { string v = Get(key); return v != null && v[0] == 's' ? v.Substring(1) : ""; }
     }
 
@@ -162,18 +162,34 @@ namespace UnityEngine
         public int height { get; set; }
     }
 
+    // The player keeps the resolution and fullscreen state in its PlayerPrefs and starts with them.
     public static class Screen
     {
         static int _width = 1280, _height = 720;
+        static bool _fullScreen;
         public static int width { get { return _width; } }
         public static int height { get { return _height; } }
-        public static bool fullScreen { get; set; }
+        public static bool fullScreen
+        {
+            get { return _fullScreen; }
+            set { _fullScreen = value; PlayerPrefs.SetInt("Screenmanager Is Fullscreen mode", value ? 1 : 0); }
+        }
         public static Resolution[] resolutions
         {
             get { return new[] { new Resolution { width = 1280, height = 720 }, new Resolution { width = 1920, height = 1080 } }; }
         }
-        public static void SetResolution(int width, int height, bool fullscreen) { _width = width; _height = height; fullScreen = fullscreen; }
-        internal static void Reset() { SetResolution(1280, 720, false); }
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            _width = width; _height = height; fullScreen = fullscreen;
+            PlayerPrefs.SetInt("Screenmanager Resolution Width", width);
+            PlayerPrefs.SetInt("Screenmanager Resolution Height", height);
+        }
+        internal static void Reset()
+        {
+            _width = PlayerPrefs.GetInt("Screenmanager Resolution Width", 1280);
+            _height = PlayerPrefs.GetInt("Screenmanager Resolution Height", 720);
+            _fullScreen = PlayerPrefs.GetInt("Screenmanager Is Fullscreen mode") == 1;
+        }
     }
 
     public static class Cursor
@@ -189,8 +205,8 @@ namespace UnityEngine
         static int level = 5;
         public static string[] names { get { return new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" }; } }
         public static int GetQualityLevel() { return level; }
-        public static void SetQualityLevel(int index) { level = index; }
-        internal static void Reset() { level = 5; }
+        public static void SetQualityLevel(int index) { level = index; PlayerPrefs.SetInt("UnityGraphicsQuality", index); }
+        internal static void Reset() { level = PlayerPrefs.GetInt("UnityGraphicsQuality", 5); }
         public static ShadowProjection shadowProjection { get; set; }
     }
 }
