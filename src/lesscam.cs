@@ -67,6 +67,7 @@ public class lesscam : MonoBehaviour
         RenderTexture.active = null;
         Destroy(renderTexture);
         byte[] bytes = ss.EncodeToJPG();
+        Destroy(ss);
         // This fixed name overwrites any earlier capture.
         sspath = Path.GetTempPath() + "le.jpeg";
         File.WriteAllBytes(sspath, bytes);

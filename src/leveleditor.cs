@@ -381,14 +381,11 @@ public class leveleditor : MonoBehaviour
         // The title is used as both the folder and the file name, so saving again under the same
         // title replaces the earlier level in that folder.
         Directory.CreateDirectory(customlevelspath + title + "\\");
-        // FileMode.Create truncates an existing file. If Serialize throws, Close is never reached
-        // and the handle stays open.
-        FileStream file = File.Open(customlevelspath + title + "\\" + title + ".at", FileMode.Create);
         
         customlevel level = new customlevel();
         level.title = title;
         // Empty fields save as 0; non-numeric text makes int.Parse or float.Parse throw before
-        // anything is written, leaving the file created but empty.
+        // the file is opened, so an earlier level saved under this title is kept.
         if(levelseconds.text != string.Empty){
             level.levelseconds = int.Parse(levelseconds.text);
         }
@@ -438,8 +435,14 @@ public class leveleditor : MonoBehaviour
         level.textco = textcos;
         level.textt = textts;
 
-        bf.Serialize(file, level);
-        file.Close();
+        // FileMode.Create truncates an existing file; the handle is closed even if Serialize throws.
+        FileStream file = File.Open(customlevelspath + title + "\\" + title + ".at", FileMode.Create);
+        try{
+            bf.Serialize(file, level);
+        }
+        finally{
+            file.Close();
+        }
 
         Debug.Log("level saved to" + customlevelspath + title + "\\" + title + ".at");
         editorui.SetActive(true);
@@ -505,8 +508,13 @@ public class leveleditor : MonoBehaviour
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new customlevelbinder();
             FileStream file = File.Open(customlevelspath + title + "\\" + title + ".at", FileMode.Open);
-            customlevel level = (customlevel)bf.Deserialize(file);
-            file.Close();
+            customlevel level;
+            try{
+                level = (customlevel)bf.Deserialize(file);
+            }
+            finally{
+                file.Close();
+            }
 
             // Requires a clloader on the same GameObject; the arrays are handed over as-is and
             // startload builds the level from them.

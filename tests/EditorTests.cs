@@ -230,6 +230,13 @@ public class EditorTests
         Assert.Equal("black", Field<string[]>(level, "warpc")[0]);
         Assert.Equal(1, Field<int[]>(level, "bwarpid")[0]);
         Assert.Equal(new[] { "hi" }, Field<string[]>(level, "textt"));
+
+        le.levelseconds.text = "9o";             // a typo: the save fails and the saved level stays
+        Assert.Throws<System.FormatException>(() => le.savelevel());
+        Assert.Equal(90, Field<int>(Saved("mine"), "levelseconds"));
+        le.levelseconds.text = "95";
+        le.savelevel();
+        Assert.Equal(95, Field<int>(Saved("mine"), "levelseconds"));
     }
 
     [Fact]
