@@ -364,7 +364,7 @@ public class shaderlab : MonoBehaviour {
             bloom_threshold = s_bloom_threshold.value * 10 / 2.5f;
             bloom_bluriterations = (int)(s_bloom_bluriterations.value * 10 / 2.5f);
             bloom_sampledistance = s_bloom_sampledistance.value * 10;
-            bloom_intensity = float.Parse(i_bloom_intensity.text);
+            float.TryParse(i_bloom_intensity.text, out bloom_intensity);
             bloom.bloomIntensity = bloom_intensity;
             bloom.bloomThreshold = bloom_threshold;
             bloom.bloomBlurIterations = bloom_bluriterations;
@@ -378,7 +378,7 @@ public class shaderlab : MonoBehaviour {
             vignette_vignetting = s_vignette_vignetting.value;
             vignette_blurredcorners = s_vignette_blurredcorners.value;
             vignette_blurdistance = s_vignette_blurdistance.value;
-            vignette_chromaticaberration = float.Parse(i_vignette_chromaticaberration.text);
+            float.TryParse(i_vignette_chromaticaberration.text, out vignette_chromaticaberration);
 
             vignette.intensity = vignette_vignetting;
             vignette.blur = vignette_blurredcorners;
@@ -398,11 +398,11 @@ public class shaderlab : MonoBehaviour {
         if (isedgedetection) {
 
             edgedetection_mode = d_edgedetection_mode.options[d_edgedetection_mode.value].text;
-            edgedetection_depthsensitivity = float.Parse(i_edgedetection_depthsensitivity.text);
-            edgedetection_normalssensitivity = float.Parse(i_edgedetection_normalssentivity.text);
-            edgedetection_sampledistance = float.Parse(i_edgedetection_sampledistance.text);
-            edgedetection_edgeexponent = float.Parse(i_edgedetection_edgeexponent.text);
-            edgedetection_luminancethreshold = float.Parse(i_edgedetection_luminancethreshold.text);
+            float.TryParse(i_edgedetection_depthsensitivity.text, out edgedetection_depthsensitivity);
+            float.TryParse(i_edgedetection_normalssentivity.text, out edgedetection_normalssensitivity);
+            float.TryParse(i_edgedetection_sampledistance.text, out edgedetection_sampledistance);
+            float.TryParse(i_edgedetection_edgeexponent.text, out edgedetection_edgeexponent);
+            float.TryParse(i_edgedetection_luminancethreshold.text, out edgedetection_luminancethreshold);
             edgedetection_edgesonly = s_edgedetection_edgesonly.value;
             edgedetection_colorr = (int)s_edgedetection_colorr.value;
             edgedetection_colorg = (int)s_edgedetection_colorg.value;
@@ -443,11 +443,11 @@ public class shaderlab : MonoBehaviour {
 
         if (isvortex) {
             
-            vortex_radiusx = float.Parse(i_vortex_radiusx.text);
-            vortex_radiusy = float.Parse(i_vortex_radiusy.text);
-            vortex_angle = float.Parse(i_vortex_angle.text);
-            vortex_centerx = float.Parse(i_vortex_centerx.text);
-            vortex_centery = float.Parse(i_vortex_centery.text);
+            float.TryParse(i_vortex_radiusx.text, out vortex_radiusx);
+            float.TryParse(i_vortex_radiusy.text, out vortex_radiusy);
+            float.TryParse(i_vortex_angle.text, out vortex_angle);
+            float.TryParse(i_vortex_centerx.text, out vortex_centerx);
+            float.TryParse(i_vortex_centery.text, out vortex_centery);
             vortex.radius = new Vector2(vortex_radiusx, vortex_radiusy);
             vortex.angle = vortex_angle;
             vortex.center = new Vector2(vortex_centerx, vortex_centery);
@@ -478,8 +478,8 @@ public class shaderlab : MonoBehaviour {
             
             depthoffield_focaldistance = s_depthoffield_focaldistance.value;
             depthoffield_focalsize = s_depthoffield_focalsize.value;
-            depthoffield_smoothness = float.Parse(i_depthoffield_smoothness.text);
-            depthoffield_blurspread = float.Parse(i_depthoffield_blurspread.text);
+            float.TryParse(i_depthoffield_smoothness.text, out depthoffield_smoothness);
+            float.TryParse(i_depthoffield_blurspread.text, out depthoffield_blurspread);
             depthoffield.focalPoint = depthoffield_focaldistance;
             depthoffield.focalSize = depthoffield_focalsize;
             depthoffield.smoothness = depthoffield_smoothness;
@@ -739,6 +739,7 @@ public class shaderlab : MonoBehaviour {
         Destroy(CameraRT);
 
         byte[] bytes = ScreenShot.EncodeToJPG();
+        Destroy(ScreenShot);
         string filename = Path.GetTempPath() + title + ".jpeg";
         File.WriteAllBytes(filename, bytes);
 
@@ -754,8 +755,12 @@ public class shaderlab : MonoBehaviour {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new customshaderbinder();
             FileStream file = File.Open(path, FileMode.Open);
-            customshader cs = (customshader)bf.Deserialize(file);
-            file.Close();
+            customshader cs;
+            try {
+                cs = (customshader)bf.Deserialize(file);
+            } finally {
+                file.Close();
+            }
             mcam.transform.localPosition = new Vector3(0f, .110f, -3.26f);
             mcam.transform.localEulerAngles = new Vector3(0, 0, 0);
 

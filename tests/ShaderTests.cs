@@ -107,6 +107,10 @@ public class ShaderTests
         Control<InputField>("bloom", "intensity").text = "4";
         Host.Frame();
         Assert.Equal(4f, bloom.bloomIntensity);
+        Control<InputField>("bloom", "intensity").text = "";   // cleared to type anew
+        Control<Slider>("camera", "posx").value = 3f;
+        Host.Frame();
+        Assert.Equal(3f, Camera.transform.localPosition.x);
 
         sltabcontroller tabs = Lab.GetComponent<sltabcontroller>();
         tabs.tab_vortex();
