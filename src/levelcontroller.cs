@@ -56,10 +56,13 @@ public class levelcontroller : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// taskcompleted and firstlocked are not reset, so repeated calls keep adding to the count.
+	/// Counts the tasks afresh on each call; levels 0-2 are always open, as in the menu.
 	/// </summary>
 	public int getnextlockedlevel(){
 		profilemanager = GameObject.Find ("Manager").GetComponent<profilemanager> ();
+		taskcompleted = 0;
+		nextunlock = 0;
+		firstlocked = false;
 		for (int i = 0; i < 30; i++) {
 			if (profilemanager.outdata.completed [i])
 				taskcompleted++;
@@ -68,7 +71,7 @@ public class levelcontroller : MonoBehaviour {
 			if (profilemanager.outdata.timebonus [i])
 				taskcompleted++;
 		}
-		for (int i = 0; i < 30; i++) {
+		for (int i = 3; i < 30; i++) {
 			if (taskcompleted < i * 2){
 				if(!firstlocked)
 					nextunlock = i;

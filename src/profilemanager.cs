@@ -266,7 +266,10 @@ public class profilemanager : MonoBehaviour {
         BinaryFormatter suy = new BinaryFormatter();
         suy.Binder = new profilebinder();
         FileStream file2 = File.Open(savepath, FileMode.Open);
-        outdata = (profile)suy.Deserialize(file2);
-        file2.Close();
+        try {
+            outdata = (profile)suy.Deserialize(file2);
+        } finally {
+            file2.Close();
+        }
     }
 }

@@ -61,6 +61,13 @@ public class FinishAndDieTests
         Assert.False(Results.Find("nextlevel").GetComponent<Button>().interactable);
         Assert.True(Results.Find("tounlocknextlevel").gameObject.active);
         Assert.Same(Results.Find("restartlevel").gameObject, EventSystem.current.selected);
+        levelcontroller progress = Level.Manager.GetComponent<levelcontroller>();
+        Assert.Equal(3, progress.getnextlockedlevel());      // one task: levels 1-3 are open, as in the menu
+        Level.Stats.secondsleft = 90;
+        Level.Stats.time = 0f;
+        Level.Manager.GetComponent<profilemanager>().savedata(1);
+        Level.Manager.GetComponent<profilemanager>().savedata(2);
+        Assert.Equal(4, progress.getnextlockedlevel());      // seven tasks now open level 4
 
         Escape("level30", 90, 0f);
         Assert.Equal("Level 30 Completed!", Result("levelcompleted"));
