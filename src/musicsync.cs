@@ -66,8 +66,8 @@ public class musicsync : MonoBehaviour {
             }
 
             GameObject.Find("MainCamera").GetComponent<VignetteAndChromaticAberration>().chromaticAberration
-                = (11 - Mathf.Abs(Mathf.Log((spectrum[252] + spectrum[253] + spectrum[254]) / 3)) *
-                        11 - Mathf.Abs(Mathf.Log((spectrum[252] + spectrum[253] + spectrum[254]) / 3))) / 4;
+                = (11 - Mathf.Abs(Mathf.Log((spectrum[252] + spectrum[253] + spectrum[254]) / 3))) *
+                        (11 - Mathf.Abs(Mathf.Log((spectrum[252] + spectrum[253] + spectrum[254]) / 3))) / 4;
         }
 
         //music stopping and playling

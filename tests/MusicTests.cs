@@ -87,6 +87,7 @@ public class MusicTests
         Host.Frame();
         Assert.Equal(1.87f, camera.GetComponent<Bloom>().bloomIntensity);
         Assert.NotEqual(0.2f, camera.GetComponent<VignetteAndChromaticAberration>().chromaticAberration);
+        Assert.True(camera.GetComponent<VignetteAndChromaticAberration>().chromaticAberration >= 0);   // a square over 4
     }
 
     static getmusic Picker() { return Game.WithDropdown<getmusic>("d_selectmusic", (g, d) => g.d_custommusic = d); }
