@@ -73,8 +73,7 @@ public class controllerinput : MonoBehaviour
                 float angle = Mathf.Atan2(y, x) * 57.2957795f;
                 // The branches are tested in order, and the first band that contains the angle
                 // wins. Where two bands share an edge value, such as -70 to -69, the earlier slice
-                // takes it. An angle that falls in no band leaves the highlight unchanged from the
-                // last frame.
+                // takes it.
                 if (angle >= -110 && angle <= -69)    //1
                 {
                     // Every branch resets the other eight slices to scale 1 and white. The
@@ -142,7 +141,7 @@ public class controllerinput : MonoBehaviour
                     side9.rectTransform.localScale = new Vector3(1f, 1f, 1f);
                     side9.GetComponent<Image>().color = Color.white;
                 }
-                else if (angle >= 10 && angle <= 49) //4
+                else if (angle > 9 && angle <= 49) //4
                 {
                     side4.rectTransform.localScale = new Vector3(1.1f, 1.05f, 1.1f);
                     side4.GetComponent<Image>().color = Color.red;
@@ -163,7 +162,7 @@ public class controllerinput : MonoBehaviour
                     side9.rectTransform.localScale = new Vector3(1f, 1f, 1f);
                     side9.GetComponent<Image>().color = Color.white;
                 }
-                else if (angle >= 50 && angle <= 89)  //5
+                else if (angle > 49 && angle <= 89)  //5
                 {
                     side5.rectTransform.localScale = new Vector3(1.1f, 1.05f, 1.1f);
                     side5.GetComponent<Image>().color = Color.red;
@@ -184,7 +183,7 @@ public class controllerinput : MonoBehaviour
                     side9.rectTransform.localScale = new Vector3(1f, 1f, 1f);
                     side9.GetComponent<Image>().color = Color.white;
                 }
-                else if (angle >= 90 && angle <= 129) //6
+                else if (angle > 89 && angle <= 129) //6
                 {
                     side6.rectTransform.localScale = new Vector3(1.1f, 1.05f, 1.1f);
                     side6.GetComponent<Image>().color = Color.red;
@@ -205,7 +204,7 @@ public class controllerinput : MonoBehaviour
                     side9.rectTransform.localScale = new Vector3(1f, 1f, 1f);
                     side9.GetComponent<Image>().color = Color.white;
                 }
-                else if (angle >= 130 && angle <= 169) //7
+                else if (angle > 129 && angle <= 169) //7
                 {
                     side7.rectTransform.localScale = new Vector3(1.1f, 1.05f, 1.1f);
                     side7.GetComponent<Image>().color = Color.red;
@@ -226,7 +225,7 @@ public class controllerinput : MonoBehaviour
                     side9.rectTransform.localScale = new Vector3(1f, 1f, 1f);
                     side9.GetComponent<Image>().color = Color.white;
                 }
-                else if (angle >= 170 || angle <= -149) //8
+                else if (angle > 169 || angle <= -149) //8
                 {
                     side8.rectTransform.localScale = new Vector3(1.1f, 1.05f, 1.1f);
                     side8.GetComponent<Image>().color = Color.red;
@@ -247,7 +246,7 @@ public class controllerinput : MonoBehaviour
                     side9.rectTransform.localScale = new Vector3(1f, 1f, 1f);
                     side9.GetComponent<Image>().color = Color.white;
                 }
-                else if (angle >= -150 && angle <= -111) //9
+                else if (angle >= -150 && angle < -110) //9
                 {
                     side9.rectTransform.localScale = new Vector3(1.1f, 1.05f, 1.1f);
                     side9.GetComponent<Image>().color = Color.red;

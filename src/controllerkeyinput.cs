@@ -52,9 +52,8 @@ public class controllerkeyinput : MonoBehaviour {
 		        // Stick angle in degrees, range -180..180. For example, a stick at (0, -1) gives
 		        // -90, which falls in the green band.
 		        float closestAngle = Mathf.Atan2(zAxisValue, xAxisValue)*(180.0f/3.141592653589f);
-				// The bands overlap at their edges (-45/-44, 134), so the first matching branch
-				// wins. A value between 44 and 45 matches no branch and leaves the previous
-				// highlight in place.
+				// The bands meet or overlap at their edges (-45/-44, 44, 134), so the first
+				// matching branch wins.
 				if (closestAngle >= -135 && closestAngle <= -44) {
 					// The selected segment is scaled up and drawn fully opaque, and the others are
 					// reset to scale 1 and half alpha. Every branch must reset all three other
@@ -92,7 +91,7 @@ public class controllerkeyinput : MonoBehaviour {
 					white.rectTransform.localScale = new Vector3(1f, 1f, 1f);
 					white.GetComponent<Image>().color = new Color32 (255, 255, 255, 128);
 					red.rectTransform.localScale = new Vector3(1f, 1f, 1f);
-				} else if (closestAngle >= 45 && closestAngle <= 134) {
+				} else if (closestAngle > 44 && closestAngle <= 134) {
 					white.rectTransform.localScale = new Vector3(1.1f, 1.05f, 1.1f);
 					white.GetComponent<Image>().color = Color.white;
 					if (!GameObject.Find ("Manager").GetComponent<keymanager> ().key1) {
@@ -163,7 +162,7 @@ public class controllerkeyinput : MonoBehaviour {
 		} else if(uicontroller.ispaused){
 			keyinput.gameObject.SetActive(false);
 			Time.timeScale = 0f;
-		} else if(!actable || Input.GetAxis("shift") == 0) {
+		} else if(!actable || Input.GetAxis("camcontrol") == 0) {
 			if(!uicontroller.ispaused && !GameObject.Find("Manager").transform.GetChild(0).FindChild("controllerinput").gameObject.active)
 			{
 				keyinput.gameObject.SetActive(false);

@@ -35,7 +35,7 @@ public class dead38rb : MonoBehaviour {
 
 	IEnumerator destroi () {
 		yield return new WaitForSeconds(3);		
-		// Removes the first object found by the clone name, three seconds after spawn.
-		Destroy (GameObject.Find ("dead38(Clone)"));
+		// Removes this piece's own wreck, three seconds after spawn.
+		Destroy (transform.root.gameObject);
 		}
 }

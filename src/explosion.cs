@@ -71,6 +71,7 @@ public class explosion : MonoBehaviour {
 	void OnCollisionEnter2D(Collision2D a){
 		if (a.gameObject.tag == "Player" || a.transform.name == "wheel"){
 			if(!isded){
+				isded = true;
 				// A child of the cube is detached before splitting so it survives the destroy.
 				if (transform.GetChild(0).GetChildCount() > 0){
 					transform.GetChild(0).GetChild(0).parent = null;

@@ -62,10 +62,9 @@ public class keytimer : MonoBehaviour
 					float axisy=Input.GetAxis ("rightsticky");
 					if (axisx != 0 || axisy !=0)
 					{
-						// Angle in degrees from -180 to 180, with 0 at +x. Adjacent ranges share a
-						// degree and the first match wins. Example: stick (0.7, 0.7) gives 45, so
-						// it sends 4. A value strictly between 9 and 10, 49 and 50, 89 and 90, 129
-						// and 130, or 169 and 170 leaves sendsec at 0.
+						// Angle in degrees from -180 to 180, with 0 at +x. Adjacent ranges meet or
+						// share a degree and the first match wins. Example: stick (0.7, 0.7) gives
+						// 45, so it sends 4.
 						float value = Mathf.Atan2(axisy,axisx)*Mathf.Rad2Deg;
 						if (value >= -110 && value <= -69)
 							sendsec=1;
@@ -73,17 +72,17 @@ public class keytimer : MonoBehaviour
 							sendsec=2;
 						else if (value >= -30 && value <= 9)
 							sendsec=3;
-						else if (value >= 10 && value <= 49)
+						else if (value > 9 && value <= 49)
 							sendsec=4;
-						else if (value >= 50 && value <= 89)
+						else if (value > 49 && value <= 89)
 							sendsec=5;
-						else if (value >= 90 && value <= 129)
+						else if (value > 89 && value <= 129)
 							sendsec=6;
-						else if (value >= 130 && value <= 169)
+						else if (value > 129 && value <= 169)
 							sendsec=7;
-						else if (value >= 170 || value <= -149)
+						else if (value > 169 || value <= -149)
 							sendsec=8;
-						else if (value >= -150 && value <= -111)
+						else if (value >= -150 && value < -110)
 							sendsec=9;
 					}
 					else
@@ -141,15 +140,16 @@ public class keytimer : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// R, F and C insert key 1, 2 or 3 if the player holds it and its target is idle. Any key
-	/// already in the box goes back to the player first. Each insert returns, so at most one insert
-	/// happens per frame. E takes the key out.
+	/// R, F and C insert key 1, 2 or 3 if the player holds it, its target is idle and no countdown
+	/// runs, so the target paid for is the one that runs. Any key already in the box goes back to
+	/// the player first. Each insert returns, so at most one insert happens per frame. E takes the
+	/// key out.
 	/// </summary>
 	void setcolors()
 	{
 		if (Input.GetKeyDown(KeyCode.R) || Input.GetKeyDown(KeyCode.Joystick1Button8))
 		{
-			if (keymanager.key1==true && _object[0].GetComponent<_objectstatus>().isbusy==false)
+			if (keymanager.key1==true && _object[0].GetComponent<_objectstatus>().isbusy==false && isduingit==false)
 			{
 				if (status == 2)
 				{
@@ -170,7 +170,7 @@ public class keytimer : MonoBehaviour
 		}
 		if (Input.GetKeyDown(KeyCode.F) || Input.GetKeyDown(KeyCode.Joystick1Button6))
 		{
-			if (keymanager.key2==true && _object[1].GetComponent<_objectstatus>().isbusy==false)
+			if (keymanager.key2==true && _object[1].GetComponent<_objectstatus>().isbusy==false && isduingit==false)
 			{
 				if (status == 1)
 				{
@@ -191,7 +191,7 @@ public class keytimer : MonoBehaviour
 		}
 		if (Input.GetKeyDown(KeyCode.C) || Input.GetKeyDown(KeyCode.Joystick1Button9))
 		{
-			if (keymanager.key3==true && _object[2].GetComponent<_objectstatus>().isbusy==false)
+			if (keymanager.key3==true && _object[2].GetComponent<_objectstatus>().isbusy==false && isduingit==false)
 			{
 				if (status == 1)
 				{

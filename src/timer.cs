@@ -70,8 +70,8 @@ public class timer : MonoBehaviour
                     // up. Down is 1, and the values rise anticlockwise. For example, stick (0,-1)
                     // gives -90, which is 1, and (1,1) gives 45, which is 4.
                     float angle = Mathf.Atan2(yv, xv) * Mathf.Rad2Deg;
-                    // The ranges overlap at their edges. The earlier branch wins, so -70 gives 1
-                    // and not 2.
+                    // The ranges meet or overlap at their edges. The earlier branch wins, so -70
+                    // gives 1 and not 2.
                     if (angle >= -110 && angle <= -69)
                     {
                         sendsec = 1;
@@ -84,27 +84,27 @@ public class timer : MonoBehaviour
                     {
                         sendsec = 3;
                     }
-                    else if (angle >= 10 && angle <= 49)
+                    else if (angle > 9 && angle <= 49)
                     {
                         sendsec = 4;
                     }
-                    else if (angle >= 50 && angle <= 89)
+                    else if (angle > 49 && angle <= 89)
                     {
                         sendsec = 5;
                     }
-                    else if (angle >= 90 && angle <= 129)
+                    else if (angle > 89 && angle <= 129)
                     {
                         sendsec = 6;
                     }
-                    else if (angle >= 130 && angle <= 169)
+                    else if (angle > 129 && angle <= 169)
                     {
                         sendsec = 7;
                     }
-                    else if (angle >= 170 || angle <= -149)
+                    else if (angle > 169 || angle <= -149)
                     {
                         sendsec = 8;
                     }
-                    else if (angle >= -150 && angle <= -111)
+                    else if (angle >= -150 && angle < -110)
                     {
                         sendsec = 9;
                     }
@@ -201,12 +201,16 @@ public class timer : MonoBehaviour
 
 
     /// <summary>
-    /// doit is called by Invoke after the chosen delay. The material name picks which colour to
-    /// reset on the player.
+    /// doit is called by Invoke after the chosen delay. With no linked object nothing runs, but the
+    /// finish sound and colour reset still happen. The material name picks which colour to reset
+    /// on the player.
     /// </summary>
     void doit()
     {
-        _object.SendMessage("run");
+        if (_object != null)
+        {
+            _object.SendMessage("run");
+        }
 
 
         GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("sfxvolume");

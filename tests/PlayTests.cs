@@ -128,7 +128,7 @@ public class PlayTests
     public void A_timer_tints_the_robot_and_warns_when_seconds_are_short()
     {
         timer t = null;
-        Level.Open("level6", 90, 60f, s => t = Timer(Target<gate>("gate", _objectstatus.type.gate), "3-Blue"));
+        Level.Open("level6", 90, 60f, s => t = Timer(null, "3-Blue"));     // placed with no linked object
         t.SendMessage("OnTriggerEnter2D", RobotCollider);
         Game.Tap(KeyCode.Keypad2);
         Host.Frames(60);

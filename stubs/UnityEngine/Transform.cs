@@ -70,7 +70,7 @@ namespace UnityEngine
             eulerAngles = euler;
         }
 
-        internal Transform root { get { return parentT == null ? this : parentT.root; } }
+        public Transform root { get { return parentT == null ? this : parentT.root; } }
 
         internal bool IsChildOf(Transform t)
         {
