@@ -66,11 +66,11 @@ public class controllerinput : MonoBehaviour
             // first means a released stick clears every highlight instead.
             if (x != 0 || y != 0)
             {
-                // Atan2 returns radians in the range -PI to PI, and multiplying by 57.2957795
+                // Atan2 returns radians in the range -PI to PI, and multiplying by Mathf.Rad2Deg
                 // converts them to degrees, so angle runs from -180 to 180. For example, a stick
                 // pushed straight right (x 1, y 0) gives 0, and straight up (x 0, y 1) gives 90
                 // under the usual axis setup.
-                float angle = Mathf.Atan2(y, x) * 57.2957795f;
+                float angle = Mathf.Atan2(y, x) * Mathf.Rad2Deg;
                 // The branches are tested in order, and the first band that contains the angle
                 // wins. Where two bands share an edge value, such as -70 to -69, the earlier slice
                 // takes it.

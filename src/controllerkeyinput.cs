@@ -51,7 +51,7 @@ public class controllerkeyinput : MonoBehaviour {
 			if (xAxisValue != 0 || zAxisValue!=0){
 		        // Stick angle in degrees, range -180..180. For example, a stick at (0, -1) gives
 		        // -90, which falls in the green band.
-		        float closestAngle = Mathf.Atan2(zAxisValue, xAxisValue)*(180.0f/3.141592653589f);
+		        float closestAngle = Mathf.Atan2(zAxisValue, xAxisValue)*(180.0f/Mathf.PI);
 				// The bands meet or overlap at their edges (-45/-44, 44, 134), so the first
 				// matching branch wins.
 				if (closestAngle >= -135 && closestAngle <= -44) {

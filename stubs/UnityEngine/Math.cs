@@ -120,6 +120,7 @@ namespace UnityEngine
 
     public struct Mathf
     {
+        public const float PI = 3.14159274f;
         public const float Rad2Deg = 57.29578f;
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
