@@ -30,13 +30,13 @@ public class LightningBolt : MonoBehaviour {
 
         for(int i = 0; i < particles.Length; i++)
         {
-            Vector3 position = Vector3.Lerp(transform.position,target.position, oneOverZigs * (float)i);
+            Vector3 position = Vector3.Lerp(transform.position,target.position, oneOverZigs * i);
             Vector3 offset = new Vector3(noise.Noise(timex + position.x, timex + position.y, timex + position.z),
                 noise.Noise(timey + position.x, timey + position.y, timey + position.z),
                 noise.Noise(timez + position.x, timez + position.y, timez + position.z));
             // Displacement grows with the index, so the start stays pinned and the far end wanders
             // the most. With 100 zigs, particle 50 gets half the offset.
-            position += (offset * scale * ((float)i * oneOverZigs));
+            position += (offset * scale * (i * oneOverZigs));
 
             particles[i].position = position;
             particles[i].color = Color.white;

@@ -123,9 +123,9 @@ public class profilemanager : MonoBehaviour {
             } else {
                 data.timebonus[level] = false;
             }
-            data.seconds[level] = (int)manager.levelseconds;
+            data.seconds[level] = manager.levelseconds;
             data.time[level] = manager.duetime;
-            data.secondsspend[level] = (int)(manager.levelseconds - manager.secondsleft);
+            data.secondsspend[level] = manager.levelseconds - manager.secondsleft;
             data.timespend[level] = manager.time;
             suy.Serialize(file, data); // Standard save command
             file.Close();

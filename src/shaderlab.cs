@@ -202,7 +202,7 @@ public class shaderlab : MonoBehaviour {
 
         setshaderquality(QualitySettings.GetQualityLevel());
 
-        customshaderspath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments).ToString() + "\\TortaRio\\TimeinTime\\customshaders\\";
+        customshaderspath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\TortaRio\\TimeinTime\\customshaders\\";
         bloom = mcam.GetComponent<Bloom>();
         vignette = mcam.GetComponent<VignetteAndChromaticAberration>();
         blur = mcam.GetComponent<Blur>();

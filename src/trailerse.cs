@@ -16,22 +16,22 @@ public class trailerse : MonoBehaviour {
             case 1:
                 // Each case needs objects named Manager with shaderlab, and, for case 7,
                 // musicmanager with musicsync.
-                GameObject.Find("Manager").GetComponent<shaderlab>().loadshader("video1", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments).ToString() + "\\TortaRio\\TimeinTime\\customshaders\\video1\\video1.atcs");
+                GameObject.Find("Manager").GetComponent<shaderlab>().loadshader("video1", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\TortaRio\\TimeinTime\\customshaders\\video1\\video1.atcs");
             break;
             case 2:
-                GameObject.Find("Manager").GetComponent<shaderlab>().loadshader("video2", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments).ToString() + "\\TortaRio\\TimeinTime\\customshaders\\video2\\video2.atcs");
+                GameObject.Find("Manager").GetComponent<shaderlab>().loadshader("video2", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\TortaRio\\TimeinTime\\customshaders\\video2\\video2.atcs");
             break;
             case 3:
-                 GameObject.Find("Manager").GetComponent<shaderlab>().loadshader("video3", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments).ToString() + "\\TortaRio\\TimeinTime\\customshaders\\video3\\video3.atcs");
+                 GameObject.Find("Manager").GetComponent<shaderlab>().loadshader("video3", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\TortaRio\\TimeinTime\\customshaders\\video3\\video3.atcs");
             break;
             case 4:
-                GameObject.Find("Manager").GetComponent<shaderlab>().loadshader("basicortho", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments).ToString() + "\\TortaRio\\TimeinTime\\customshaders\\basicortho\\basicortho.atcs");
+                GameObject.Find("Manager").GetComponent<shaderlab>().loadshader("basicortho", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\TortaRio\\TimeinTime\\customshaders\\basicortho\\basicortho.atcs");
             break;
             case 5:
-                GameObject.Find("Manager").GetComponent<shaderlab>().loadshader("nshadeu", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments).ToString() + "\\TortaRio\\TimeinTime\\customshaders\\nshadeu\\nshadeu.atcs");
+                GameObject.Find("Manager").GetComponent<shaderlab>().loadshader("nshadeu", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\TortaRio\\TimeinTime\\customshaders\\nshadeu\\nshadeu.atcs");
             break;
             case 6:
-                GameObject.Find("Manager").GetComponent<shaderlab>().loadshader("ice", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments).ToString() + "\\TortaRio\\TimeinTime\\customshaders\\ice\\ice.atcs");
+                GameObject.Find("Manager").GetComponent<shaderlab>().loadshader("ice", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\TortaRio\\TimeinTime\\customshaders\\ice\\ice.atcs");
             break;
             case 7:
                 // Final step returns to the standard shader and turns music sync on.

@@ -303,7 +303,7 @@ public class uicontroller : MonoBehaviour
 		timetext.text = escapedtime;
 		// The bar eases 20% toward its target each frame. The cast to float avoids integer
 		// division: 30/120 gives 0.25.
-		secondsleftbar.fillAmount = Mathf.Lerp (secondsleftbar.fillAmount, (float)manager.secondsleft / (float)manager.levelseconds, 0.2f);
+		secondsleftbar.fillAmount = Mathf.Lerp (secondsleftbar.fillAmount, (float)manager.secondsleft / manager.levelseconds, 0.2f);
 		// Full at the start of the level and empty at duetime; it goes negative after that.
 		timebar.fillAmount = 1 - time / duetime;
 
