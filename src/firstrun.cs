@@ -27,8 +27,6 @@ public class firstrun : MonoBehaviour
         }
 
 
-        string path = folder + "\\TortaRio\\TimeinTime\\save\\profile.at";
-
         // CreateDirectory does nothing if the folder exists, so this is safe to repeat on every
         // launch.
         Directory.CreateDirectory(folder + "\\TortaRio\\TimeinTime\\save");

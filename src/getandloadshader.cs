@@ -20,9 +20,8 @@ public class getandloadshader : MonoBehaviour {
 		// Index 0 is the built-in shader, so dropdown index n maps to paths[n - 1].
 		shaders.Add("Standard Shader");
 		customshaderspath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "\\TortaRio\\TimeinTime\\customshaders";
-		string dir = customshaderspath;
 		// Searches recursively; throws if the folder does not exist.
-		string[] listPath = System.IO.Directory.GetFiles(dir, "*.atcs", SearchOption.AllDirectories);
+		string[] listPath = System.IO.Directory.GetFiles(customshaderspath, "*.atcs", SearchOption.AllDirectories);
 		int i = 0;
 		if (listPath.Length > 0) {
 			paths = new string[listPath.Length];

@@ -80,10 +80,8 @@ public class levelstatus : MonoBehaviour
     /// </summary>
     string innicetime(float sec)
     {
-        float t = sec;
-
-        int minutes = Mathf.FloorToInt(t / 60.0f);
-        int seconds = Mathf.FloorToInt(t - minutes * 60);
+        int minutes = Mathf.FloorToInt(sec / 60.0f);
+        int seconds = Mathf.FloorToInt(sec - minutes * 60);
 
         return string.Format("{0:00}:{1:00}", minutes, seconds);
     }

@@ -187,8 +187,7 @@ public class musicsync : MonoBehaviour {
         onsceneload();
         audiosource.Pause();
     }
-    public IEnumerator playcustommusic(string path) {
-        string file = path;
+    public IEnumerator playcustommusic(string file) {
         // The extension is taken as the last three characters, so paths shorter than three
         // characters throw and four-letter extensions are cut short.
         char[] extenstionchars = { file[file.Length - 3], file[file.Length - 2], file[file.Length - 1] }; //get the last 3 chars in a array

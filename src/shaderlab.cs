@@ -748,8 +748,6 @@ public class shaderlab : MonoBehaviour {
 
     public void loadshader(string name,string path) {
 
-        string shadername = name;
-
         if (File.Exists(path)) {
 
             BinaryFormatter bf = new BinaryFormatter();
@@ -839,8 +837,8 @@ public class shaderlab : MonoBehaviour {
 
         }
 
-        Debug.Log("custom shader '" + shadername + "' loaded");
-        currentshader = shadername;
+        Debug.Log("custom shader '" + name + "' loaded");
+        currentshader = name;
         PlayerPrefs.SetString("cshader", currentshader);
         
 

@@ -235,9 +235,8 @@ public class uicontroller : MonoBehaviour
 		GameObject.Find("musicmanager").GetComponent<AudioSource>().Pause();	
 		
 		// mm:ss formatting of the target time for the stats panel.
-		float time = duetime;
-		int minutes = Mathf.FloorToInt (time / 60F);
-		int seconds = Mathf.FloorToInt (time - minutes * 60);
+		int minutes = Mathf.FloorToInt (duetime / 60F);
+		int seconds = Mathf.FloorToInt (duetime - minutes * 60);
 		string duetimestring = string.Format ("{0:00}:{1:00}", minutes, seconds);
 
 		if (manager.thislevel < 10) {
