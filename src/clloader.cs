@@ -124,9 +124,6 @@ public class clloader : MonoBehaviour {
 	GameObject timers;
 	GameObject atpoints;
 
-	public clloader(){
-	}
-
 	/// <summary>
 	/// Entry point for building the level. The order of the loaders matters: warps and coils must
 	/// exist before loadtiandcfu, because its timer and key timer passes search the "warps" and
