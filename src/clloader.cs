@@ -185,17 +185,17 @@ public class clloader : MonoBehaviour {
 	void loadatp(){
 		// Each attack point gets a one-based number in load order, so the first stored coordinate
 		// becomes point 1. The array handed to the atpointmanager keeps that same order.
-		GameObject[] ala = new GameObject[atpco.Length];
+		GameObject[] points = new GameObject[atpco.Length];
 		for (int i = 0; i < atpco.Length; i++) {
 			// The point name is fixed instead of read from data, so every entry in atpco always
 			// produces the atp prefab.
 			GameObject cl = create ("atpoint(Clone)", atpco [i]);
 			cl.transform.SetParent (atpoints.transform);
 			cl.GetComponent<atpoint> ().pointnumber = i + 1;
-			ala [i] = cl;
+			points [i] = cl;
 		}
 		GameObject manager = GameObject.Find ("Manager");
-		manager.GetComponent<atpointmanager> ().points = ala;
+		manager.GetComponent<atpointmanager> ().points = points;
 	}
 	// load timers and cfunctionals
 	void loadtiandcfu(){
@@ -203,40 +203,40 @@ public class clloader : MonoBehaviour {
 		// of the m_ materials. Slots 10 to 12 of cfuco are the key colours red, green and blue.
 		// Both arrays must have at least 10 and 13 entries respectively, even when a slot is
 		// unused, and an unused slot is marked with null.
-		GameObject ti_or = null;
+		GameObject ti_re = null;
 		GameObject ti_ma = null;
 		GameObject ti_bl = null;
 		GameObject ti_cy = null;
 		GameObject ti_gr = null;
 		GameObject ti_ye = null;
-		GameObject ti_or_ = null;
-		GameObject ti_bl_ = null;
+		GameObject ti_or = null;
+		GameObject ti_br = null;
 		GameObject ti_sk = null;
 		GameObject ti_pi = null;
 
-		GameObject cf_or = null;
+		GameObject cf_re = null;
 		GameObject cf_ma = null;
 		GameObject cf_bl = null;
 		GameObject cf_cy = null;
 		GameObject cf_gr = null;
 		GameObject cf_ye = null;
-		GameObject cf_or_ = null;
-		GameObject cf_bl_ = null;
+		GameObject cf_or = null;
+		GameObject cf_br = null;
 		GameObject cf_sk = null;
 		GameObject cf_pi = null;
-		GameObject cf_red = null;
-		GameObject cf_green = null;
-		GameObject cf_blue = null;
+		GameObject cf_keyred = null;
+		GameObject cf_keygreen = null;
+		GameObject cf_keyblue = null;
 
 		// cFunctionals
 		if (cfuco[0] != null) {
 			// Each coloured part is created, parented, set to not loop and tinted. It is also kept
 			// in its own variable, so the timer of the same slot and the key timers can be pointed
 			// at it later.
-			cf_or = create (cfun [0], cfuco [0]);
-			cf_or.transform.SetParent (Functionals.transform);
-			cf_falseloop (0, cf_or);
-			cf_givecolor (0, cf_or, m_red);
+			cf_re = create (cfun [0], cfuco [0]);
+			cf_re.transform.SetParent (Functionals.transform);
+			cf_falseloop (0, cf_re);
+			cf_givecolor (0, cf_re, m_red);
 		}
 		if (cfuco [1] != null) {
 			cf_ma = create (cfun [1], cfuco [1]);
@@ -269,16 +269,16 @@ public class clloader : MonoBehaviour {
 			cf_givecolor (5, cf_ye, m_yellow);
 		}
 		if (cfuco [6] != null) {
-			cf_or_ = create (cfun [6], cfuco [6]);
-			cf_or_.transform.SetParent (Functionals.transform);
-			cf_falseloop (6, cf_or_);
-			cf_givecolor (6, cf_or_, m_orange);
+			cf_or = create (cfun [6], cfuco [6]);
+			cf_or.transform.SetParent (Functionals.transform);
+			cf_falseloop (6, cf_or);
+			cf_givecolor (6, cf_or, m_orange);
 		}
 		if (cfuco [7] != null) {
-			cf_bl_ = create (cfun [7], cfuco [7]);
-			cf_bl_.transform.SetParent (Functionals.transform);
-			cf_falseloop (7, cf_bl_);
-			cf_givecolor (7, cf_bl_, m_brown);
+			cf_br = create (cfun [7], cfuco [7]);
+			cf_br.transform.SetParent (Functionals.transform);
+			cf_falseloop (7, cf_br);
+			cf_givecolor (7, cf_br, m_brown);
 		}
 		if (cfuco [8] != null) {
 			cf_sk = create (cfun [8], cfuco [8]);
@@ -293,36 +293,36 @@ public class clloader : MonoBehaviour {
 			cf_givecolor (9, cf_pi, m_pink);
 		}
 		// The three key-coloured parts take the key materials rather than the plain ones. They are
-		// never tied to a plain timer; only the key timers below read cf_red, cf_green and
-		// cf_blue.
+		// never tied to a plain timer; only the key timers below read cf_keyred, cf_keygreen and
+		// cf_keyblue.
 		if (cfuco [10] != null) {
-			cf_red = create (cfun [10], cfuco [10]);
-			cf_red.transform.SetParent (Functionals.transform);
-			cf_falseloop (10, cf_red);
-			cf_givecolor (10, cf_red, m_keyred);
+			cf_keyred = create (cfun [10], cfuco [10]);
+			cf_keyred.transform.SetParent (Functionals.transform);
+			cf_falseloop (10, cf_keyred);
+			cf_givecolor (10, cf_keyred, m_keyred);
 		}
 		if (cfuco [11] != null) {
-			cf_green = create (cfun [11], cfuco [11]);
-			cf_green.transform.SetParent (Functionals.transform);
-			cf_falseloop (11, cf_green);
-			cf_givecolor (11, cf_green, m_keygreen);
+			cf_keygreen = create (cfun [11], cfuco [11]);
+			cf_keygreen.transform.SetParent (Functionals.transform);
+			cf_falseloop (11, cf_keygreen);
+			cf_givecolor (11, cf_keygreen, m_keygreen);
 		}
 		if (cfuco [12] != null) {
-			cf_blue = create (cfun [12], cfuco [12]);
-			cf_blue.transform.SetParent (Functionals.transform);
-			cf_falseloop (12, cf_blue);
-			cf_givecolor (12, cf_blue, m_keyblue);
+			cf_keyblue = create (cfun [12], cfuco [12]);
+			cf_keyblue.transform.SetParent (Functionals.transform);
+			cf_falseloop (12, cf_keyblue);
+			cf_givecolor (12, cf_keyblue, m_keyblue);
 		}
 
 		// timers
 		if (tico [0] != null) {
 			// Each timer case is tinted with its slot's colour. t_getobject is then given the part
-			// of the same slot; if that slot had no part, cf_or stays null, and for a known part
+			// of the same slot; if that slot had no part, cf_re stays null, and for a known part
 			// name the timer target becomes null or throws when a child is read.
-			ti_or = create ("timer(Clone)", tico [0]);
-			ti_or.transform.SetParent (timers.transform);
-			ti_or.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_red;
-			t_getobject (0, ti_or, cf_or);
+			ti_re = create ("timer(Clone)", tico [0]);
+			ti_re.transform.SetParent (timers.transform);
+			ti_re.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_red;
+			t_getobject (0, ti_re, cf_re);
 			// Any coloured coil whose first marker renders with this slot's material becomes the
 			// timer's target, and it overwrites what t_getobject set. The match uses the runtime
 			// material name, which has " (Instance)" appended because assigning .material creates
@@ -332,7 +332,7 @@ public class clloader : MonoBehaviour {
 				// GetChild(1).GetChild(0) renderer to compare.
 				if (coils.transform.GetChild (i).name != "ss(Clone)") {
 					if (coils.transform.GetChild (i).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "1-Red (Instance)") {
-						ti_or.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
+						ti_re.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
 					}
 				}
 			}
@@ -341,7 +341,7 @@ public class clloader : MonoBehaviour {
 			// name, which loadwarps assigns as the object name.
 			for (int i = 0; i < warps.transform.childCount; i++) {
 				if (warps.transform.GetChild(i).name=="red") {
-					ti_or.GetComponent<timer> ()._object = warps.transform.GetChild(i).gameObject;
+					ti_re.GetComponent<timer> ()._object = warps.transform.GetChild(i).gameObject;
 				}
 			}
 		}
@@ -436,38 +436,38 @@ public class clloader : MonoBehaviour {
 			}
 		}
 		if (tico [6] != null) {
-			ti_or_ = create ("timer(Clone)", tico [6]);
-			ti_or_.transform.SetParent (timers.transform);
-			ti_or_.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_orange;
-			t_getobject (6, ti_or_, cf_or_);
+			ti_or = create ("timer(Clone)", tico [6]);
+			ti_or.transform.SetParent (timers.transform);
+			ti_or.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_orange;
+			t_getobject (6, ti_or, cf_or);
 			for (int i = 0; i < coils.transform.childCount; i++) {
 				if (coils.transform.GetChild (i).name != "ss(Clone)") {
 					if (coils.transform.GetChild (i).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "7-Orange (Instance)") {
-						ti_or_.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
+						ti_or.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
 					}
 				}
 			}
 			for (int i = 0; i < warps.transform.childCount; i++) {
 				if (warps.transform.GetChild(i).name=="orange") {
-					ti_or_.GetComponent<timer> ()._object = warps.transform.GetChild(i).gameObject;
+					ti_or.GetComponent<timer> ()._object = warps.transform.GetChild(i).gameObject;
 				}
 			}
 		}
 		if (tico [7] != null) {
-			ti_bl_ = create ("timer(Clone)", tico [7]);
-			ti_bl_.transform.SetParent (timers.transform);
-			ti_bl_.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_brown;
-			t_getobject (7, ti_bl_, cf_bl_);
+			ti_br = create ("timer(Clone)", tico [7]);
+			ti_br.transform.SetParent (timers.transform);
+			ti_br.transform.FindChild ("timer_case").GetComponent<MeshRenderer> ().material = m_brown;
+			t_getobject (7, ti_br, cf_br);
 			for (int i = 0; i < coils.transform.childCount; i++) {
 				if (coils.transform.GetChild (i).name != "ss(Clone)") {
 					if (coils.transform.GetChild (i).transform.GetChild (1).GetChild (0).GetComponent<MeshRenderer> ().material.name == "8-Brown (Instance)") {
-						ti_bl_.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
+						ti_br.GetComponent<timer> ()._object = coils.transform.GetChild (i).GetChild (0).gameObject;					
 					}
 				}
 			}
 			for (int i = 0; i < warps.transform.childCount; i++) {
 				if (warps.transform.GetChild(i).name=="brown") {
-					ti_bl_.GetComponent<timer> ()._object = warps.transform.GetChild(i).gameObject;
+					ti_br.GetComponent<timer> ()._object = warps.transform.GetChild(i).gameObject;
 				}
 			}
 		}
@@ -513,28 +513,28 @@ public class clloader : MonoBehaviour {
 			GameObject kti = create ("keytimer(Clone)", ketico [i]);
 			kti.transform.SetParent (keytimers.transform);
 
-			if (cf_red != null) {
+			if (cf_keyred != null) {
 				// Simple parts are the target themselves. Moving platforms and similar parts
 				// expose their moving body as child 0, so that child becomes the target instead.
 				// This mirrors t_getobject.
-				if (cf_red.name == "boost_left(Clone)" || cf_red.name == "boost_right(Clone)" || cf_red.name == "floater(Clone)" || cf_red.name == "gate(Clone)" || cf_red.name == "spine(Clone)" || cf_red.name == "spinehorizontal(Clone)" || cf_red.name == "warp(Clone)") {
-					kti.GetComponent<keytimer> ()._object [0] = cf_red;
+				if (cf_keyred.name == "boost_left(Clone)" || cf_keyred.name == "boost_right(Clone)" || cf_keyred.name == "floater(Clone)" || cf_keyred.name == "gate(Clone)" || cf_keyred.name == "spine(Clone)" || cf_keyred.name == "spinehorizontal(Clone)" || cf_keyred.name == "warp(Clone)") {
+					kti.GetComponent<keytimer> ()._object [0] = cf_keyred;
 				} else {
-					kti.GetComponent<keytimer> ()._object [0] = cf_red.transform.GetChild (0).gameObject;
+					kti.GetComponent<keytimer> ()._object [0] = cf_keyred.transform.GetChild (0).gameObject;
 				}
 			}
-			if (cf_green != null) {
-				if (cf_green.name == "boost_left(Clone)" || cf_green.name == "boost_right(Clone)" || cf_green.name == "floater(Clone)" || cf_green.name == "gate(Clone)" || cf_green.name == "spine(Clone)" || cf_green.name == "spinehorizontal(Clone)" || cf_green.name == "warp(Clone)") {
-					kti.GetComponent<keytimer> ()._object [1] = cf_green;
+			if (cf_keygreen != null) {
+				if (cf_keygreen.name == "boost_left(Clone)" || cf_keygreen.name == "boost_right(Clone)" || cf_keygreen.name == "floater(Clone)" || cf_keygreen.name == "gate(Clone)" || cf_keygreen.name == "spine(Clone)" || cf_keygreen.name == "spinehorizontal(Clone)" || cf_keygreen.name == "warp(Clone)") {
+					kti.GetComponent<keytimer> ()._object [1] = cf_keygreen;
 				} else {
-					kti.GetComponent<keytimer> ()._object [1] = cf_green.transform.GetChild (0).gameObject;
+					kti.GetComponent<keytimer> ()._object [1] = cf_keygreen.transform.GetChild (0).gameObject;
 				}
 			}
-			if (cf_blue != null) {
-				if (cf_blue.name == "boost_left(Clone)" || cf_blue.name == "boost_right(Clone)" || cf_blue.name == "floater(Clone)" || cf_blue.name == "gate(Clone)" || cf_blue.name == "spine(Clone)" || cf_blue.name == "spinehorizontal(Clone)" || cf_blue.name == "warp(Clone)") {
-					kti.GetComponent<keytimer> ()._object [2] = cf_blue;
+			if (cf_keyblue != null) {
+				if (cf_keyblue.name == "boost_left(Clone)" || cf_keyblue.name == "boost_right(Clone)" || cf_keyblue.name == "floater(Clone)" || cf_keyblue.name == "gate(Clone)" || cf_keyblue.name == "spine(Clone)" || cf_keyblue.name == "spinehorizontal(Clone)" || cf_keyblue.name == "warp(Clone)") {
+					kti.GetComponent<keytimer> ()._object [2] = cf_keyblue;
 				} else {
-					kti.GetComponent<keytimer> ()._object [2] = cf_blue.transform.GetChild (0).gameObject;
+					kti.GetComponent<keytimer> ()._object [2] = cf_keyblue.transform.GetChild (0).gameObject;
 				}
 			}
 

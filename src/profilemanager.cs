@@ -53,22 +53,22 @@ public class profilemanager : MonoBehaviour {
         if (Application.loadedLevelName == "mainmenu") {
             if (!File.Exists(savepath)) { //create data file if not exists
                 Directory.CreateDirectory(Path.GetDirectoryName(savepath));
-                BinaryFormatter suy = new BinaryFormatter();
-                FileStream file2 = File.Open(savepath, FileMode.Create);
-                profile data2 = new profile();
+                BinaryFormatter bf = new BinaryFormatter();
+                FileStream file = File.Open(savepath, FileMode.Create);
+                profile data = new profile();
 
                 for (int i = 0; i < 30; i++) { //set 30 standard save boxes
-                    data2.levels[i] = (1 + i);
-                    data2.completed[i] = false;
-                    data2.secondsbonus[i] = false;
-                    data2.timebonus[i] = false;
-                    data2.seconds[i] = 0;
-                    data2.time[i] = 0;
-                    data2.secondsspend[i] = 0;
-                    data2.timespend[i] = 0;
+                    data.levels[i] = (1 + i);
+                    data.completed[i] = false;
+                    data.secondsbonus[i] = false;
+                    data.timebonus[i] = false;
+                    data.seconds[i] = 0;
+                    data.time[i] = 0;
+                    data.secondsspend[i] = 0;
+                    data.timespend[i] = 0;
                 }
-                suy.Serialize(file2, data2); // Standard save command
-                file2.Close();
+                bf.Serialize(file, data); // Standard save command
+                file.Close();
             }
             getdata();
         }
@@ -100,15 +100,14 @@ public class profilemanager : MonoBehaviour {
             }
         }
         if (savenecessary == true) {  //save if necessary
-            BinaryFormatter suy = new BinaryFormatter();
-            suy.Binder = new profilebinder();
-            FileStream file2 = File.Open(savepath, FileMode.Open);
-            profile data2 = (profile)suy.Deserialize(file2);
-            file2.Close();
+            BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new profilebinder();
+            FileStream file = File.Open(savepath, FileMode.Open);
+            profile data = (profile)bf.Deserialize(file);
+            file.Close();
             // The file is reopened with Open rather than Create and is not truncated; this works
             // because the new data serializes to the same length.
-            FileStream file = File.Open(savepath, FileMode.Open);
-            profile data = data2;
+            file = File.Open(savepath, FileMode.Open);
 
             data.completed[level] = true;
             // The seconds bonus needs at most a third of the level seconds used. For example, with
@@ -127,7 +126,7 @@ public class profilemanager : MonoBehaviour {
             data.time[level] = manager.duetime;
             data.secondsspend[level] = manager.levelseconds - manager.secondsleft;
             data.timespend[level] = manager.time;
-            suy.Serialize(file, data); // Standard save command
+            bf.Serialize(file, data); // Standard save command
             file.Close();
 
             getdata();
@@ -263,13 +262,13 @@ public class profilemanager : MonoBehaviour {
 
 
     private void getdata() { //get data 
-        BinaryFormatter suy = new BinaryFormatter();
-        suy.Binder = new profilebinder();
-        FileStream file2 = File.Open(savepath, FileMode.Open);
+        BinaryFormatter bf = new BinaryFormatter();
+        bf.Binder = new profilebinder();
+        FileStream file = File.Open(savepath, FileMode.Open);
         try {
-            outdata = (profile)suy.Deserialize(file2);
+            outdata = (profile)bf.Deserialize(file);
         } finally {
-            file2.Close();
+            file.Close();
         }
     }
 }
